@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Net;
 using System.Management;
-using Data2Data.Special_Classes;
 
 namespace Data2Data
 {
@@ -32,8 +31,8 @@ namespace Data2Data
                 }
                 else if (providerName.Equals("Oracle.DataAccess.Client"))
                 {
-                    conn = new Oracle.DataAccess.Client.OracleConnection(connString);
-                    cmd = new Oracle.DataAccess.Client.OracleCommand();
+                    conn = new global::Oracle.DataAccess.Client.OracleConnection(connString);
+                    cmd = new global::Oracle.DataAccess.Client.OracleCommand();
                     providerObjectsObtained = true;
                 }
                 else

@@ -295,7 +295,7 @@ namespace Data2Data
             // If we switch back and forth between Source/Destination, one
             // will be dynamically removed, and the other added.
 
-            if (_prov == D2DHelper.Provider.MSSQL)
+            if (_prov == D2DHelper.Provider.SQLSERVER)
             {
                 // Load the UserControl into the panel area.
                 ucLoginSource = new Data2Data.SQL_Server.User_Controls.SQLServerLogin(ExportForm.Mode.Source);
@@ -628,7 +628,7 @@ namespace Data2Data
 
             int tableCount = 0;
             //get table count from either login control
-            if (_prov == D2DHelper.Provider.MSSQL)
+            if (_prov == D2DHelper.Provider.SQLSERVER)
                 tableCount = ((Data2Data.SQL_Server.User_Controls.SQLServerLogin)this.ucLoginSource).TableCount;
             else if (_prov == D2DHelper.Provider.ORACLE)
                 tableCount = ((Data2Data.Oracle.User_Controls.OracleLogin)this.ucLoginSource).TableCount;
@@ -817,7 +817,7 @@ namespace Data2Data
             int checkCount = 0;
 
             //get check count from either login control
-            if (_prov == D2DHelper.Provider.MSSQL)
+            if (_prov == D2DHelper.Provider.SQLSERVER)
                 checkCount = ((Data2Data.SQL_Server.User_Controls.SQLServerLogin)this.ucLoginSource).CheckCount;
             else if (_prov == D2DHelper.Provider.ORACLE)
                 checkCount = ((Data2Data.Oracle.User_Controls.OracleLogin)this.ucLoginSource).CheckCount;

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using System.Text;
 using System.Windows.Forms;
 using Data2Data.Base_Classes;
-using Data2Data.OleDb.BackEnd;
 
 namespace Data2Data.OleDb.User_Controls
 {
@@ -534,7 +533,7 @@ namespace Data2Data.OleDb.User_Controls
                     "Views"
                 });
 
-            if (this._mode == ExportForm.Mode.SOURCE)
+            if (this._mode == ExportForm.Mode.Source)
             {
                 //set a description of what is needed from the Source login screen
                 txtDestInstructions.Visible = false;
