@@ -24,8 +24,16 @@ namespace Oracle.DataAccess.Client
             "WHEN 'longblob' THEN 'BLOB' WHEN 'blob' THEN 'BLOB' WHEN 'varbinary' THEN 'RAW' ELSE UPPER(c.DATA_TYPE) END";
 
         /// <summary>
+        /// MariaDB names every primary key PRIMARY, where an Oracle schema has one name per key:
+        /// the table's name with _PK, for the key and for its index.
+        /// </summary>
+        private const string KEYNAME = "CASE {0} WHEN 'PRIMARY' THEN CONCAT({1}, '_PK') ELSE {0} END";
+
+        /// <summary>
         /// Per collection: the query over information_schema with the columns in ODP.NET's order,
         /// the columns its restrictions filter on, in ODP.NET's restriction order, and the order.
+        /// IndexColumns leaves out InnoDB's own index behind each foreign key, which Oracle does not
+        /// make.
         /// </summary>
         private static readonly Dictionary<string, string[]> collections = new Dictionary<string, string[]>
         {
@@ -34,28 +42,30 @@ namespace Oracle.DataAccess.Client
                 "WHERE TABLE_TYPE = 'BASE TABLE'", "OWNER, TABLE_NAME", "TABLE_SCHEMA", "TABLE_NAME" } },
             { "Columns", new string[] { "SELECT c.TABLE_SCHEMA AS OWNER, c.TABLE_NAME, c.COLUMN_NAME, c.ORDINAL_POSITION AS ID, " +
                 ORACLETYPE + " AS DATATYPE, COALESCE(LEAST(c.CHARACTER_MAXIMUM_LENGTH, 4000), CASE WHEN c.NUMERIC_PRECISION IS NULL " +
-                "THEN 7 ELSE 22 END) AS LENGTH, c.NUMERIC_PRECISION AS PRECISION, c.NUMERIC_SCALE AS SCALE, CASE c.IS_NULLABLE " +
+                "THEN 7 ELSE 22 END) AS LENGTH, c.NUMERIC_PRECISION AS \"PRECISION\", c.NUMERIC_SCALE AS SCALE, CASE c.IS_NULLABLE " +
                 "WHEN 'YES' THEN 'Y' ELSE 'N' END AS NULLABLE, NULL AS CHAR_USED, CASE WHEN c.DATA_TYPE IN ('varchar', 'char') " +
                 "THEN c.CHARACTER_MAXIMUM_LENGTH ELSE 0 END AS LENGTHINCHARS FROM information_schema.COLUMNS c WHERE 1 = 1",
                 "OWNER, TABLE_NAME, ID", "c.TABLE_SCHEMA", "c.TABLE_NAME", "c.COLUMN_NAME" } },
-            { "PrimaryKeys", new string[] { "SELECT TABLE_SCHEMA AS OWNER, CONSTRAINT_NAME, TABLE_NAME FROM " +
-                "information_schema.TABLE_CONSTRAINTS WHERE CONSTRAINT_TYPE = 'PRIMARY KEY'", "OWNER, TABLE_NAME",
-                "TABLE_SCHEMA", "TABLE_NAME", "CONSTRAINT_NAME" } },
-            { "ForeignKeys", new string[] { "SELECT UNIQUE_CONSTRAINT_NAME AS PRIMARY_KEY_CONSTRAINT_NAME, UNIQUE_CONSTRAINT_SCHEMA " +
-                "AS PRIMARY_KEY_OWNER, REFERENCED_TABLE_NAME AS PRIMARY_KEY_TABLE_NAME, CONSTRAINT_SCHEMA AS FOREIGN_KEY_OWNER, " +
-                "CONSTRAINT_NAME AS FOREIGN_KEY_CONSTRAINT_NAME, TABLE_NAME AS FOREIGN_KEY_TABLE_NAME FROM " +
-                "information_schema.REFERENTIAL_CONSTRAINTS WHERE 1 = 1", "FOREIGN_KEY_OWNER, FOREIGN_KEY_TABLE_NAME",
-                "CONSTRAINT_SCHEMA", "TABLE_NAME", "CONSTRAINT_NAME" } },
+            { "PrimaryKeys", new string[] { "SELECT TABLE_SCHEMA AS OWNER, " + string.Format(KEYNAME, "CONSTRAINT_NAME",
+                "TABLE_NAME") + " AS CONSTRAINT_NAME, TABLE_NAME FROM information_schema.TABLE_CONSTRAINTS WHERE CONSTRAINT_TYPE = " +
+                "'PRIMARY KEY'", "OWNER, TABLE_NAME", "TABLE_SCHEMA", "TABLE_NAME", "CONSTRAINT_NAME" } },
+            { "ForeignKeys", new string[] { "SELECT " + string.Format(KEYNAME, "UNIQUE_CONSTRAINT_NAME", "REFERENCED_TABLE_NAME") +
+                " AS PRIMARY_KEY_CONSTRAINT_NAME, UNIQUE_CONSTRAINT_SCHEMA AS PRIMARY_KEY_OWNER, REFERENCED_TABLE_NAME AS " +
+                "PRIMARY_KEY_TABLE_NAME, CONSTRAINT_SCHEMA AS FOREIGN_KEY_OWNER, CONSTRAINT_NAME AS FOREIGN_KEY_CONSTRAINT_NAME, " +
+                "TABLE_NAME AS FOREIGN_KEY_TABLE_NAME FROM information_schema.REFERENTIAL_CONSTRAINTS WHERE 1 = 1",
+                "FOREIGN_KEY_OWNER, FOREIGN_KEY_TABLE_NAME", "CONSTRAINT_SCHEMA", "TABLE_NAME", "CONSTRAINT_NAME" } },
             { "ForeignKeyColumns", new string[] { "SELECT CONSTRAINT_SCHEMA AS OWNER, CONSTRAINT_NAME, TABLE_NAME, COLUMN_NAME, " +
                 "ORDINAL_POSITION AS POSITION FROM information_schema.KEY_COLUMN_USAGE WHERE REFERENCED_TABLE_NAME IS NOT NULL",
                 "OWNER, CONSTRAINT_NAME, POSITION", "CONSTRAINT_SCHEMA", "TABLE_NAME", "CONSTRAINT_NAME" } },
-            { "IndexColumns", new string[] { "SELECT s.INDEX_SCHEMA AS INDEX_OWNER, s.INDEX_NAME, s.TABLE_SCHEMA AS TABLE_OWNER, " +
-                "s.TABLE_NAME, s.COLUMN_NAME, s.SEQ_IN_INDEX AS COLUMN_POSITION, COALESCE(LEAST(c.CHARACTER_MAXIMUM_LENGTH, 4000), " +
-                "22) AS COLUMN_LENGTH, CASE WHEN c.DATA_TYPE IN ('varchar', 'char') THEN c.CHARACTER_MAXIMUM_LENGTH ELSE 0 END AS " +
-                "CHAR_LENGTH, CASE s.COLLATION WHEN 'D' THEN 'DESC' ELSE 'ASC' END AS DESCEND FROM information_schema.STATISTICS s " +
-                "JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = s.TABLE_SCHEMA AND c.TABLE_NAME = s.TABLE_NAME AND " +
-                "c.COLUMN_NAME = s.COLUMN_NAME WHERE 1 = 1", "INDEX_OWNER, TABLE_NAME, INDEX_NAME, COLUMN_POSITION",
-                "s.INDEX_SCHEMA", "s.INDEX_NAME", "s.TABLE_SCHEMA", "s.TABLE_NAME" } },
+            { "IndexColumns", new string[] { "SELECT s.INDEX_SCHEMA AS INDEX_OWNER, " + string.Format(KEYNAME, "s.INDEX_NAME",
+                "s.TABLE_NAME") + " AS INDEX_NAME, s.TABLE_SCHEMA AS TABLE_OWNER, s.TABLE_NAME, s.COLUMN_NAME, s.SEQ_IN_INDEX AS " +
+                "COLUMN_POSITION, COALESCE(LEAST(c.CHARACTER_MAXIMUM_LENGTH, 4000), 22) AS COLUMN_LENGTH, CASE WHEN c.DATA_TYPE IN " +
+                "('varchar', 'char') THEN c.CHARACTER_MAXIMUM_LENGTH ELSE 0 END AS CHAR_LENGTH, CASE s.COLLATION WHEN 'D' THEN " +
+                "'DESC' ELSE 'ASC' END AS DESCEND FROM information_schema.STATISTICS s JOIN information_schema.COLUMNS c ON " +
+                "c.TABLE_SCHEMA = s.TABLE_SCHEMA AND c.TABLE_NAME = s.TABLE_NAME AND c.COLUMN_NAME = s.COLUMN_NAME WHERE NOT " +
+                "EXISTS (SELECT 1 FROM information_schema.REFERENTIAL_CONSTRAINTS r WHERE r.CONSTRAINT_SCHEMA = s.INDEX_SCHEMA " +
+                "AND r.TABLE_NAME = s.TABLE_NAME AND r.CONSTRAINT_NAME = s.INDEX_NAME)", "INDEX_OWNER, TABLE_NAME, INDEX_NAME, " +
+                "COLUMN_POSITION", "s.INDEX_SCHEMA", "s.INDEX_NAME", "s.TABLE_SCHEMA", "s.TABLE_NAME" } },
             { "Views", new string[] { "SELECT TABLE_SCHEMA AS OWNER, TABLE_NAME AS VIEW_NAME, CHAR_LENGTH(VIEW_DEFINITION) AS " +
                 "TEXT_LENGTH, VIEW_DEFINITION AS TEXT FROM information_schema.VIEWS WHERE 1 = 1", "OWNER, VIEW_NAME",
                 "TABLE_SCHEMA", "TABLE_NAME" } }
@@ -153,12 +163,14 @@ namespace Oracle.DataAccess.Client
 
         public new OracleTransaction BeginTransaction()
         {
-            return new OracleTransaction(this, this.mariaDb.BeginTransaction());
+            return (OracleTransaction)this.BeginDbTransaction(IsolationLevel.Unspecified);
         }
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
-            return new OracleTransaction(this, this.mariaDb.BeginTransaction(isolationLevel));
+            // MySql.Data would send BEGIN, which sql_mode=ORACLE takes for a PL/SQL block.
+            new OracleCommand("START TRANSACTION", this).ExecuteNonQuery();
+            return new OracleTransaction(this);
         }
 
         protected override DbCommand CreateDbCommand()

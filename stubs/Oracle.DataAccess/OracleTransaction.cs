@@ -1,6 +1,7 @@
 // Stand-in for ODP.NET's OracleTransaction, OracleException and OracleClientFactory
-// (Oracle.DataAccess.Client), which cannot be had here: a MariaDB transaction, a failing MariaDB
-// statement, and the factory that App.config registers under Oracle.DataAccess.Client.
+// (Oracle.DataAccess.Client), which cannot be had here: a transaction on the MariaDB session, a
+// failing MariaDB statement, and the factory that App.config registers under
+// Oracle.DataAccess.Client.
 using System.Data;
 using System.Data.Common;
 using MySql.Data.MySqlClient;
@@ -10,17 +11,15 @@ namespace Oracle.DataAccess.Client
     public sealed class OracleTransaction : DbTransaction
     {
         private readonly OracleConnection connection;
-        private readonly MySqlTransaction mariaDb;
 
-        internal OracleTransaction(OracleConnection connection, MySqlTransaction mariaDb)
+        internal OracleTransaction(OracleConnection connection)
         {
             this.connection = connection;
-            this.mariaDb = mariaDb;
         }
 
         public override IsolationLevel IsolationLevel
         {
-            get { return this.mariaDb.IsolationLevel; }
+            get { return IsolationLevel.ReadCommitted; }
         }
 
         protected override DbConnection DbConnection
@@ -30,12 +29,12 @@ namespace Oracle.DataAccess.Client
 
         public override void Commit()
         {
-            this.mariaDb.Commit();
+            new OracleCommand("COMMIT", this.connection).ExecuteNonQuery();
         }
 
         public override void Rollback()
         {
-            this.mariaDb.Rollback();
+            new OracleCommand("ROLLBACK", this.connection).ExecuteNonQuery();
         }
     }
 
