@@ -146,14 +146,6 @@ namespace Data2Data.MySQL
             }
             sbDDL.AppendLine(") ");
 
-            if (fgnKey.PrimaryKeyTable.Length > 24)
-            {
-                // This changes fgnKey.PrimaryKeyTable itself. The match below then compares the
-                // cut name with priKey.Table, so a parent whose name is longer than 24 characters
-                // finds no key and gets an empty column list.
-                fgnKey.PrimaryKeyTable = fgnKey.PrimaryKeyTable.Substring(0, 24);
-            }
-
             // The caller passes the already-truncated target name of the parent table.
             sbDDL.AppendLine("REFERENCES `" + newFKPriKeyTableName + "` ");
             sbDDL.AppendLine("(");

@@ -181,16 +181,9 @@ namespace Data2Data.Oracle
             }
             strb.AppendLine(") ");
 
-            // The trimmed name is written back to the key, so it is compared below against source
-            // primary keys by the trimmed value.
-            if (fgnKey.PrimaryKeyTable.Length > 24)
-            {
-                fgnKey.PrimaryKeyTable = fgnKey.PrimaryKeyTable.Substring(0, 24);
-            }
-
             strb.AppendLine("REFERENCES " + newFKPriKeyTableName + " ");
             strb.AppendLine("(");
-            // Referenced columns come from every source primary key whose Table equals the trimmed
+            // Referenced columns come from every source primary key whose Table equals the source
             // name. If none match, the list stays empty; if several match, their columns run
             // together without separators.
             foreach (D2DTable table in D2DSourceData.Tables)

@@ -224,14 +224,6 @@ namespace Data2Data.SQL_Server
 
             sb.AppendLine(") ");
 
-            //refereance the primary key and table
-            if (fgnKey.PrimaryKeyTable.Length > 24) //max length for constraint names is 30
-            {
-                // This truncation writes back into fgnKey, and it happens before the lookup below.
-                // So the match against pri.Table uses the shortened name.
-                fgnKey.PrimaryKeyTable = fgnKey.PrimaryKeyTable.Substring(0, 24);
-            }
-
             // The referenced table name comes from the caller. The referenced column list is
             // looked up from the source schema instead.
             sb.AppendLine("REFERENCES [" + newFKPriKeyTableName + "] ");
