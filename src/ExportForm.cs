@@ -383,15 +383,16 @@ namespace Data2Data
             if (mode == FormMode.COLLAPSED)
             {
                 // 462 wide shows only the source panel (x 1..454). 925 also uncovers the
-                // destination panel starting at x 460.
-                this.Width = COLLAPSED_WIDTH;
+                // destination panel starting at x 460. Both scale as the controls did from the 6
+                // pixel wide font the form was laid out for.
+                this.Width = (int)(COLLAPSED_WIDTH * this.CurrentAutoScaleDimensions.Width / 6F);
 
                 // if we're collapsing the window, we must be moving back to choosing a provider. swap the button name.
                 this.btnContinue.Text = "Continue >>";
             }
             else
             {
-                this.Width = EXPANDED_WIDTH;
+                this.Width = (int)(EXPANDED_WIDTH * this.CurrentAutoScaleDimensions.Width / 6F);
 
                 // if we're expanding the window, we must have moved forward.  Swap the button name to show we can
                 // move back again.
