@@ -100,9 +100,12 @@ namespace Data2Data.Tests
             Assert.StartsWith("Warning!: The '.Net Framework Data Provider for Oracle' is being deprecated", App.Dialogs[1]);
             Assert.Equal(App.Dialogs[0], App.Dialogs[2]);
 
+            Assert.True(App.Run(() => App.Field<Button>(form, "btnContinue").Right <= form.ClientSize.Width &&
+                App.Field<Button>(form, "btnExport").Left >= form.ClientSize.Width));
             App.Destination(form, MYSQL);
             Assert.IsType<MySQL.User_Controls.MySQLLogin>(App.Run(() => App.Field<Panel>(form, "panelDestination").Controls[0]));
             Assert.Equal("<< Collapse", App.Run(() => App.Field<Button>(form, "btnContinue").Text));
+            Assert.True(App.Run(() => App.Field<Button>(form, "btnExport").Right <= form.ClientSize.Width));
             App.Press(form, "btnContinue");
             Assert.Equal(0, App.Run(() => App.Field<Panel>(form, "panelDestination").Controls.Count));
             Assert.Equal("Continue >>", App.Run(() => App.Field<Button>(form, "btnContinue").Text));
@@ -168,9 +171,11 @@ namespace Data2Data.Tests
             ExportForm form = App.NewExport("oracleMenuItem", "txtDataSource", "localhost", "txtUserName", Db.OracleSource,
                 "txtPassword", Db.OracleSource);
             App.Login(form, 3, 4);
-            Assert.Equal("d2d_orasrc(TABLES(CHILD(PRIMARY KEYS(CHILD_PK : ), FOREIGN KEYS(FK_CHILD_PARENT : PID + PCODE)), " +
-                "PARENT(PRIMARY KEYS(PARENT_PK :  + CODE), INDEXES(IX_PARENT_NAME : ))), VIEWS(OLD_PARENTS))",
+            Assert.Equal("d2d_orasrc(TABLES(CHILD(PRIMARY KEYS(CHILD_PK : CID), FOREIGN KEYS(FK_CHILD_PARENT : PID + PCODE)), " +
+                "PARENT(PRIMARY KEYS(PARENT_PK : ID + CODE), INDEXES(IX_PARENT_NAME : NAME))), VIEWS(OLD_PARENTS))",
                 Tree(App.Node(form, "TABLES").Parent));
+            Assert.Equal("NUMERIC(10,0)", new SQL_Server.SqlDBWrite().TranslateDataType(
+                D2DSourceData.Tables.Single(t => t.Name == "PARENT").Fields[0], App.Field<Control>(form, "ucLoginSource")));
             App.Check(form, "TABLES/PARENT");
             App.Check(form, "TABLES/CHILD");
             App.Check(form, "VIEWS/OLD_PARENTS");

@@ -319,6 +319,10 @@ namespace Data2Data.Oracle.User_Controls
                                     d2dColumn.Order = colOrder;
                                     d2dColumn.CharSize = charLength;
                                     d2dColumn.Nullable = isNullable;
+                                    if (dr.ItemArray[6] != DBNull.Value)
+                                        d2dColumn.Precision = Convert.ToInt16(dr.ItemArray[6]);
+                                    if (dr.ItemArray[7] != DBNull.Value)
+                                        d2dColumn.Scale = Convert.ToInt16(dr.ItemArray[7]);
 
                                     colCol.Add(d2dColumn);
                                     #endregion
@@ -484,11 +488,11 @@ namespace Data2Data.Oracle.User_Controls
                                             childNode.Nodes.Add(indexRoot);
                                         }
 
-                                        // nameExists is reset to true on every row, so the test
-                                        // below it never passes and the node text keeps only the
-                                        // index name followed by " : ". Each column is still
-                                        // reported through the ColumnNode event.
-                                        bool nameExists = true;
+                                        // nameExists is true on the first row of an index, whose
+                                        // column follows the " : " directly; each later row adds
+                                        // " + column". Each column is also reported through the
+                                        // ColumnNode event.
+                                        bool nameExists = prevIndexName != r.ItemArray[1].ToString();
                                         // Rows arrive one per index column, so a new tree node and
                                         // an IndexNode event are made only when the index name
                                         // changes from the previous row. This relies on rows for
@@ -517,6 +521,10 @@ namespace Data2Data.Oracle.User_Controls
                                         {
                                             indexNode.Text = indexNode.Text + " + " + r.ItemArray[4].ToString();
                                         }
+                                        else
+                                        {
+                                            indexNode.Text = indexNode.Text + r.ItemArray[4].ToString();
+                                        }
 
                                         eventArgs = new DBObjectLoadedEventArgs(
                                                                         r.ItemArray[4].ToString(), ExportForm.NodeType.ColumnNode,
@@ -532,12 +540,16 @@ namespace Data2Data.Oracle.User_Controls
                                     }
                                     else
                                     {
-                                        // The first primary key column leaves the key node text
-                                        // unchanged; each later column adds " + column". For a key
-                                        // on ID and CODE the text becomes "PK_NAME :  + CODE".
+                                        // The first primary key column follows the " : " and each
+                                        // later column adds " + column". For a key on ID and CODE
+                                        // the text becomes "PK_NAME : ID + CODE".
                                         if (isFirstPKField == false)
                                         {
                                             pkNode.Text = pkNode.Text + " + " + r.ItemArray[4].ToString();
+                                        }
+                                        else
+                                        {
+                                            pkNode.Text = pkNode.Text + r.ItemArray[4].ToString();
                                         }
 
                                         eventArgs = new DBObjectLoadedEventArgs(
