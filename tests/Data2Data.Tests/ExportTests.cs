@@ -35,6 +35,20 @@ namespace Data2Data.Tests
                 "txtPassword", Db.OracleDestination);
         }
 
+        /// <summary>
+        /// The MySQL schema's customers and orders checked, the Oracle destination filled in.
+        /// </summary>
+        private static ExportForm CustomersAndOrdersToOracle(params string[] destination)
+        {
+            Db.Reset(Db.MySqlSource, Db.MySqlSchema);
+            Db.Reset(Db.OracleDestination, destination);
+            ExportForm form = MySqlSource();
+            App.Check(form, "TABLES/customers");
+            App.Check(form, "TABLES/orders");
+            OracleDestination(form);
+            return form;
+        }
+
         private static string Tree(TreeNode node)
         {
             return App.Run(() => node.Text + (node.Nodes.Count == 0 ? string.Empty :
@@ -136,17 +150,11 @@ namespace Data2Data.Tests
             Assert.Contains("ADD CONSTRAINT fk_orders_customers_1 FOREIGN KEY", ddl);
             App.Run(() => form.Close());
         }
-    
 
         [Fact]
         public void ExportSchemaAndDataFromMySqlToOracle()
         {
-            Db.Reset(Db.MySqlSource, Db.MySqlSchema);
-            Db.Reset(Db.OracleDestination);
-            ExportForm form = MySqlSource();
-            App.Check(form, "TABLES/customers");
-            App.Check(form, "TABLES/orders");
-            OracleDestination(form);
+            ExportForm form = CustomersAndOrdersToOracle();
             App.Export(form, true);
 
             Assert.Equal(new[] { "Structure And Data: You have chosen to copy the data objects as well as the data.  Continue?",
@@ -197,12 +205,7 @@ namespace Data2Data.Tests
         [Fact]
         public void StopDuringAnExportCancelsItAndTheNextExportStartsClean()
         {
-            Db.Reset(Db.MySqlSource, Db.MySqlSchema);
-            Db.Reset(Db.OracleDestination);
-            ExportForm form = MySqlSource();
-            App.Check(form, "TABLES/customers");
-            App.Check(form, "TABLES/orders");
-            OracleDestination(form);
+            ExportForm form = CustomersAndOrdersToOracle();
             ToolStripStatusLabel status = App.Field<ToolStripStatusLabel>(App.Main, "toolStripStatusLabel1");
             EventHandler stop = null;
             stop = (sender, e) =>
@@ -230,12 +233,7 @@ namespace Data2Data.Tests
         [Fact]
         public void AFailingStatementGoesToTheErrorLogAndTheRestStillRuns()
         {
-            Db.Reset(Db.MySqlSource, Db.MySqlSchema);
-            Db.Reset(Db.OracleDestination, "CREATE TABLE orders (x INT)");
-            ExportForm form = MySqlSource();
-            App.Check(form, "TABLES/customers");
-            App.Check(form, "TABLES/orders");
-            OracleDestination(form);
+            ExportForm form = CustomersAndOrdersToOracle("CREATE TABLE orders (x INT)");
             App.Export(form, false);
 
             Assert.Equal("Warning!: Your export was partially successful, but errors occured.  Please check the error log.", App.Dialogs.Last());

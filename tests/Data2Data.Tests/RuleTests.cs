@@ -36,6 +36,11 @@ namespace Data2Data.Tests
             });
         }
 
+        private static IDBWrite Writer(string destination)
+        {
+            return destination == "Oracle" ? new OracleDBWrite() : destination == "MySQL" ? (IDBWrite)new MySQLDBWrite() : new SqlDBWrite();
+        }
+
         private static D2DField Field(string name, string type, int order, double charSize = 0, int precision = 0, int scale = 0,
             bool nullable = true)
         {
@@ -68,77 +73,66 @@ namespace Data2Data.Tests
         }
 
         [Theory]
-        [InlineData("Oracle", "NUMBER", 0, 10, 2, "NUMERIC(38)")]
-        [InlineData("Oracle", "DECIMAL", 22, 0, 0, "INT(22)")]
-        [InlineData("Oracle", "DECIMAL", 0, 10, 2, "DECIMAL(10,2)")]
-        [InlineData("Oracle", "VARCHAR2", 50, 0, 0, "VARCHAR(50)")]
-        [InlineData("Oracle", "VARCHAR2", -1, 0, 0, "TEXT")]
-        [InlineData("Oracle", "DATE", 7, 0, 0, "DATETIME")]
-        [InlineData("Oracle", "CLOB", 4000, 0, 0, "LONGBLOB")]
-        [InlineData("Oracle", "RAW", 16, 0, 0, "VARBINARY(16)")]
-        [InlineData("SQLServer", "NVARCHAR", 20, 0, 0, "VARCHAR(40)")]
-        [InlineData("SQLServer", "VARCHAR", 0, 0, 0, "TEXT")]
-        [InlineData("SQLServer", "NUMERIC", 0, 0, 0, "INT(11)")]
-        [InlineData("SQLServer", "XML", -1, 0, 0, "VARCHAR(4000)")]
-        [InlineData("OleDb", "3", 0, 0, 0, "INT(11)")]
-        [InlineData("OleDb", "202", 0, 0, 0, "TEXT")]
-        [InlineData("OleDb", "202", 30, 0, 0, "VARCHAR(30)")]
-        [InlineData("OleDb", "135", 0, 0, 0, "DATETIME")]
-        [InlineData("OleDb", "131", 0, 18, 2, "DECIMAL(18,2)")]
-        [InlineData("OleDb", "131", 0, 0, 0, "INT(11)")]
-        [InlineData("OleDb", "205", 0, 0, 0, "LONGBLOB")]
-        [InlineData("OleDb", "999", -1, 0, 0, "TEXT")]
-        [InlineData("MySQL", "INT", 0, 0, 0, "")]
-        public void MySqlTranslatesEachSourceKindsTypes(string source, string type, int size, int precision, int scale, string expected)
+        [InlineData("MySQL", "Oracle", "NUMBER", 0, 10, 2, "NUMERIC(38)")]
+        [InlineData("MySQL", "Oracle", "DECIMAL", 22, 0, 0, "INT(22)")]
+        [InlineData("MySQL", "Oracle", "DECIMAL", 0, 10, 2, "DECIMAL(10,2)")]
+        [InlineData("MySQL", "Oracle", "VARCHAR2", 50, 0, 0, "VARCHAR(50)")]
+        [InlineData("MySQL", "Oracle", "VARCHAR2", -1, 0, 0, "TEXT")]
+        [InlineData("MySQL", "Oracle", "DATE", 7, 0, 0, "DATETIME")]
+        [InlineData("MySQL", "Oracle", "CLOB", 4000, 0, 0, "LONGBLOB")]
+        [InlineData("MySQL", "Oracle", "RAW", 16, 0, 0, "VARBINARY(16)")]
+        [InlineData("MySQL", "SQLServer", "NVARCHAR", 20, 0, 0, "VARCHAR(40)")]
+        [InlineData("MySQL", "SQLServer", "VARCHAR", 0, 0, 0, "TEXT")]
+        [InlineData("MySQL", "SQLServer", "NUMERIC", 0, 0, 0, "INT(11)")]
+        [InlineData("MySQL", "SQLServer", "XML", -1, 0, 0, "VARCHAR(4000)")]
+        [InlineData("MySQL", "OleDb", "3", 0, 0, 0, "INT(11)")]
+        [InlineData("MySQL", "OleDb", "202", 0, 0, 0, "TEXT")]
+        [InlineData("MySQL", "OleDb", "202", 30, 0, 0, "VARCHAR(30)")]
+        [InlineData("MySQL", "OleDb", "135", 0, 0, 0, "DATETIME")]
+        [InlineData("MySQL", "OleDb", "131", 0, 18, 2, "DECIMAL(18,2)")]
+        [InlineData("MySQL", "OleDb", "131", 0, 0, 0, "INT(11)")]
+        [InlineData("MySQL", "OleDb", "205", 0, 0, 0, "LONGBLOB")]
+        [InlineData("MySQL", "OleDb", "999", -1, 0, 0, "TEXT")]
+        [InlineData("MySQL", "MySQL", "INT", 0, 0, 0, "")]
+        [InlineData("Oracle", "MySQL", "DECIMAL", 0, 10, 2, "NUMBER(10,2)")]
+        [InlineData("Oracle", "MySQL", "DECIMAL", 0, 0, 0, "INT")]
+        [InlineData("Oracle", "MySQL", "VARCHAR", 10, 0, 0, "VARCHAR2(10)")]
+        [InlineData("Oracle", "MySQL", "VARCHAR", -1, 0, 0, "BLOB")]
+        [InlineData("Oracle", "MySQL", "DATETIME", 0, 0, 0, "DATE")]
+        [InlineData("Oracle", "MySQL", "TEXT", 65535, 0, 0, "CLOB")]
+        [InlineData("Oracle", "MySQL", "LONGBLOB", 0, 0, 0, "BLOB")]
+        [InlineData("Oracle", "SQLServer", "VARCHAR", -1, 0, 0, "LONG")]
+        [InlineData("Oracle", "SQLServer", "NCHAR", 10, 0, 0, "CHAR(20)")]
+        [InlineData("Oracle", "SQLServer", "NUMERIC", 0, 0, 0, "INT")]
+        [InlineData("Oracle", "SQLServer", "MONEY", 0, 0, 0, "NUMBER(19,4)")]
+        [InlineData("Oracle", "OleDb", "3", 0, 0, 0, "INT")]
+        [InlineData("Oracle", "OleDb", "130", 0, 0, 0, "CLOB")]
+        [InlineData("Oracle", "OleDb", "130", 25, 0, 0, "VARCHAR2(25)")]
+        [InlineData("Oracle", "OleDb", "11", 0, 0, 0, "CHAR(1)")]
+        [InlineData("Oracle", "OleDb", "131", 0, 12, 3, "NUMBER(12,3)")]
+        [InlineData("Oracle", "OleDb", "999", 10, 0, 0, "")]
+        [InlineData("Oracle", "Oracle", "NUMBER", 0, 0, 0, "")]
+        [InlineData("SQLServer", "Oracle", "NUMBER", 0, 0, 0, "INT")]
+        [InlineData("SQLServer", "Oracle", "NUMBER", 0, 10, 2, "NUMERIC(10,2)")]
+        [InlineData("SQLServer", "Oracle", "VARCHAR2", -1, 0, 0, "TEXT")]
+        [InlineData("SQLServer", "Oracle", "VARCHAR2", 30, 0, 0, "VARCHAR(30)")]
+        [InlineData("SQLServer", "Oracle", "BLOB", 4000, 0, 0, "VARBINARY(MAX)")]
+        [InlineData("SQLServer", "Oracle", "DATE", 7, 0, 0, "DATETIME")]
+        [InlineData("SQLServer", "Oracle", "XMLTYPE", -1, 0, 0, "IMAGE")]
+        [InlineData("SQLServer", "MySQL", "DECIMAL", 0, 12, 4, "NUMERIC(12,4)")]
+        [InlineData("SQLServer", "MySQL", "LONGBLOB", 0, 0, 0, "VARBINARY(MAX)")]
+        [InlineData("SQLServer", "MySQL", "VARCHAR", 40, 0, 0, "VARCHAR(40)")]
+        [InlineData("SQLServer", "MySQL", "ENUM", -1, 0, 0, "IMAGE")]
+        [InlineData("SQLServer", "OleDb", "202", 0, 0, 0, "TEXT")]
+        [InlineData("SQLServer", "OleDb", "128", 16, 0, 0, "VARBINARY(16)")]
+        [InlineData("SQLServer", "OleDb", "6", 0, 0, 0, "MONEY")]
+        [InlineData("SQLServer", "OleDb", "11", 0, 0, 0, "BIT")]
+        [InlineData("SQLServer", "OleDb", "999", 255, 0, 0, "VARCHAR(255)")]
+        [InlineData("SQLServer", "SQLServer", "INT", 0, 0, 0, "")]
+        public void EachDestinationTranslatesEachSourceKindsTypes(string destination, string source, string type, int size, int precision,
+            int scale, string expected)
         {
-            Assert.Equal(expected, new MySQLDBWrite().TranslateDataType(Field("c", type, 1, size, precision, scale), SourceLogin(source)));
-        }
-
-        [Theory]
-        [InlineData("MySQL", "DECIMAL", 0, 10, 2, "NUMBER(10,2)")]
-        [InlineData("MySQL", "DECIMAL", 0, 0, 0, "INT")]
-        [InlineData("MySQL", "VARCHAR", 10, 0, 0, "VARCHAR2(10)")]
-        [InlineData("MySQL", "VARCHAR", -1, 0, 0, "BLOB")]
-        [InlineData("MySQL", "DATETIME", 0, 0, 0, "DATE")]
-        [InlineData("MySQL", "TEXT", 65535, 0, 0, "CLOB")]
-        [InlineData("MySQL", "LONGBLOB", 0, 0, 0, "BLOB")]
-        [InlineData("SQLServer", "VARCHAR", -1, 0, 0, "LONG")]
-        [InlineData("SQLServer", "NCHAR", 10, 0, 0, "CHAR(20)")]
-        [InlineData("SQLServer", "NUMERIC", 0, 0, 0, "INT")]
-        [InlineData("SQLServer", "MONEY", 0, 0, 0, "NUMBER(19,4)")]
-        [InlineData("OleDb", "3", 0, 0, 0, "INT")]
-        [InlineData("OleDb", "130", 0, 0, 0, "CLOB")]
-        [InlineData("OleDb", "130", 25, 0, 0, "VARCHAR2(25)")]
-        [InlineData("OleDb", "11", 0, 0, 0, "CHAR(1)")]
-        [InlineData("OleDb", "131", 0, 12, 3, "NUMBER(12,3)")]
-        [InlineData("OleDb", "999", 10, 0, 0, "")]
-        [InlineData("Oracle", "NUMBER", 0, 0, 0, "")]
-        public void OracleTranslatesEachSourceKindsTypes(string source, string type, int size, int precision, int scale, string expected)
-        {
-            Assert.Equal(expected, new OracleDBWrite().TranslateDataType(Field("c", type, 1, size, precision, scale), SourceLogin(source)));
-        }
-
-        [Theory]
-        [InlineData("Oracle", "NUMBER", 0, 0, 0, "INT")]
-        [InlineData("Oracle", "NUMBER", 0, 10, 2, "NUMERIC(10,2)")]
-        [InlineData("Oracle", "VARCHAR2", -1, 0, 0, "TEXT")]
-        [InlineData("Oracle", "VARCHAR2", 30, 0, 0, "VARCHAR(30)")]
-        [InlineData("Oracle", "BLOB", 4000, 0, 0, "VARBINARY(MAX)")]
-        [InlineData("Oracle", "DATE", 7, 0, 0, "DATETIME")]
-        [InlineData("Oracle", "XMLTYPE", -1, 0, 0, "IMAGE")]
-        [InlineData("MySQL", "DECIMAL", 0, 12, 4, "NUMERIC(12,4)")]
-        [InlineData("MySQL", "LONGBLOB", 0, 0, 0, "VARBINARY(MAX)")]
-        [InlineData("MySQL", "VARCHAR", 40, 0, 0, "VARCHAR(40)")]
-        [InlineData("MySQL", "ENUM", -1, 0, 0, "IMAGE")]
-        [InlineData("OleDb", "202", 0, 0, 0, "TEXT")]
-        [InlineData("OleDb", "128", 16, 0, 0, "VARBINARY(16)")]
-        [InlineData("OleDb", "6", 0, 0, 0, "MONEY")]
-        [InlineData("OleDb", "11", 0, 0, 0, "BIT")]
-        [InlineData("OleDb", "999", 255, 0, 0, "VARCHAR(255)")]
-        [InlineData("SQLServer", "INT", 0, 0, 0, "")]
-        public void SqlServerTranslatesEachSourceKindsTypes(string source, string type, int size, int precision, int scale, string expected)
-        {
-            Assert.Equal(expected, new SqlDBWrite().TranslateDataType(Field("c", type, 1, size, precision, scale), SourceLogin(source)));
+            Assert.Equal(expected, Writer(destination).TranslateDataType(Field("c", type, 1, size, precision, scale), SourceLogin(source)));
         }
 
         /// <summary>
@@ -161,7 +155,7 @@ namespace Data2Data.Tests
         public void EachDestinationWritesItsStatementsFromAMySqlSource(string destination, string table, string primaryKey,
             string foreignKey, string view)
         {
-            IDBWrite write = destination == "Oracle" ? new OracleDBWrite() : destination == "MySQL" ? (IDBWrite)new MySQLDBWrite() : new SqlDBWrite();
+            IDBWrite write = Writer(destination);
             Control source = SourceLogin(destination == "MySQL" ? "Oracle" : "MySQL");
             string type = destination == "MySQL" ? "VARCHAR2" : "VARCHAR";
             D2DTable orders = new D2DTable();
