@@ -137,31 +137,35 @@ namespace Data2Data.Tests
 
         /// <summary>
         /// Columns in their Order with NOT NULL, the table mapped for the data copy, the primary key
-        /// named by source kind, and the foreign key referencing the parent key's columns.
+        /// named by source kind (a kept name cut to 24), and the foreign key referencing the parent
+        /// key's columns.
         /// </summary>
         [Theory]
-        [InlineData("Oracle", "CREATE TABLE orders ( id INT NOT NULL , note VARCHAR2(20) ) ",
+        [InlineData("Oracle", "MySQL", "CREATE TABLE orders ( id INT NOT NULL , note VARCHAR2(20) ) ",
             "ALTER TABLE orders ADD CONSTRAINT orders_PK PRIMARY KEY ( id ) ",
             "ALTER TABLE orders ADD CONSTRAINT fk_1 FOREIGN KEY ( cust_id, cust_region ) REFERENCES customers ( id, region ) ",
             "CREATE VIEW v AS select a from orders WITH READ ONLY")]
-        [InlineData("MySQL", "CREATE TABLE `orders` ( `id` INT NOT NULL , `note` VARCHAR(20) ) ",
+        [InlineData("MySQL", "Oracle", "CREATE TABLE `orders` ( `id` NUMERIC(38) NOT NULL , `note` VARCHAR(20) ) ",
             "ALTER TABLE `orders` ADD CONSTRAINT `a_primary_key_with_a_lon` PRIMARY KEY ( `id` ) ",
             "ALTER TABLE `orders` ADD CONSTRAINT `fk_1` FOREIGN KEY ( `cust_id`, `cust_region` ) REFERENCES `customers` ( `id`, `region` ) ",
             "CREATE VIEW `v` AS select `a` from `orders`;")]
-        [InlineData("SQLServer", "CREATE TABLE [orders] ( id INT NOT NULL , note VARCHAR(20) ) ",
+        [InlineData("SQLServer", "MySQL", "CREATE TABLE [orders] ( id INT NOT NULL , note VARCHAR(20) ) ",
             "ALTER TABLE [orders] ADD CONSTRAINT [orders_PK] PRIMARY KEY ( id ) ",
             "ALTER TABLE [orders] ADD CONSTRAINT fk_1 FOREIGN KEY ( cust_id, cust_region ) REFERENCES [customers] ( id, region ) ",
             "CREATE VIEW v AS select a from orders;")]
-        public void EachDestinationWritesItsStatementsFromAMySqlSource(string destination, string table, string primaryKey,
+        [InlineData("SQLServer", "Oracle", "CREATE TABLE [orders] ( id INT NOT NULL , note VARCHAR(20) ) ",
+            "ALTER TABLE [orders] ADD CONSTRAINT [a_primary_key_with_a_lon] PRIMARY KEY ( id ) ",
+            "ALTER TABLE [orders] ADD CONSTRAINT fk_1 FOREIGN KEY ( cust_id, cust_region ) REFERENCES [customers] ( id, region ) ",
+            "CREATE VIEW v AS select a from orders;")]
+        public void EachDestinationWritesItsStatements(string destination, string sourceKind, string table, string primaryKey,
             string foreignKey, string view)
         {
             IDBWrite write = Writer(destination);
-            Control source = SourceLogin(destination == "MySQL" ? "Oracle" : "MySQL");
-            string type = destination == "MySQL" ? "VARCHAR2" : "VARCHAR";
+            Control source = SourceLogin(sourceKind);
             D2DTable orders = new D2DTable();
             orders.Name = "orders";
-            orders.Fields.Add(Field("note", type, 2, 20));
-            orders.Fields.Add(Field("id", destination == "MySQL" ? "INTEGER" : "INT", 1, nullable: false));
+            orders.Fields.Add(Field("note", sourceKind == "Oracle" ? "VARCHAR2" : "VARCHAR", 2, 20));
+            orders.Fields.Add(Field("id", sourceKind == "Oracle" ? "NUMBER" : "INT", 1, nullable: false));
             D2DTable customers = new D2DTable();
             customers.Name = "customers";
             customers.PrimaryKeys.Add(Key<D2DPrimaryKey>("PRIMARY", "customers", "id", "region"));
