@@ -18,22 +18,8 @@ namespace Data2Data.Tests
             App.OnDialog = null;
         }
 
-        private static ExportForm MySqlSource(params int[] objectTypes)
-        {
-            ExportForm form = App.NewExport("mySqlMenuItem", "txtServer", "localhost", "txtDatabase", Db.MySqlSource,
-                "txtUserName", Db.MySqlSource, "txtPassword", Db.MySqlSource);
-            App.Login(form, objectTypes.Length == 0 ? new[] { 3, 4 } : objectTypes);
-            return form;
-        }
-
         private const string ORACLE = "Oracle Data Provider for .NET";
         private const string MYSQL = ".Net Framework Data Provider for MySQL";
-
-        private static void OracleDestination(ExportForm form)
-        {
-            App.Destination(form, ORACLE, "txtDataSource", "localhost", "txtUserName", Db.OracleDestination,
-                "txtPassword", Db.OracleDestination);
-        }
 
         /// <summary>
         /// The MySQL schema's customers and orders checked, the Oracle destination filled in.
@@ -42,10 +28,10 @@ namespace Data2Data.Tests
         {
             Db.Reset(Db.MySqlSource, Db.MySqlSchema);
             Db.Reset(Db.OracleDestination, destination);
-            ExportForm form = MySqlSource();
+            ExportForm form = App.MySqlSource();
             App.Check(form, "TABLES/customers");
             App.Check(form, "TABLES/orders");
-            OracleDestination(form);
+            App.OracleDestination(form);
             return form;
         }
 
@@ -87,7 +73,7 @@ namespace Data2Data.Tests
         public void MoreThanThreeCheckedTablesShowTheAboutBoxInstead()
         {
             Db.Reset(Db.MySqlSource, Db.MySqlSchema);
-            ExportForm form = MySqlSource();
+            ExportForm form = App.MySqlSource();
             foreach (string table in new[] { "customers", "orders", "products", "suppliers" })
                 App.Check(form, "TABLES/" + table);
             App.Destination(form, ORACLE);
@@ -104,7 +90,7 @@ namespace Data2Data.Tests
         public void DestinationChoiceExpandsOnlyForSupportedProvidersAndCollapsesBack()
         {
             Db.Reset(Db.MySqlSource, Db.MySqlSchema);
-            ExportForm form = MySqlSource();
+            ExportForm form = App.MySqlSource();
             App.Check(form, "TABLES/products");
             App.Destination(form, ".Net Framework Data Provider for Odbc");
             App.OnDialog = f => DialogResult.No;
@@ -131,11 +117,11 @@ namespace Data2Data.Tests
         {
             Db.Reset(Db.MySqlSource, Db.MySqlSchema);
             Db.Reset(Db.OracleDestination);
-            ExportForm form = MySqlSource();
+            ExportForm form = App.MySqlSource();
             App.Check(form, "TABLES/customers");
             App.Check(form, "TABLES/orders");
             App.Check(form, "VIEWS/big_customers");
-            OracleDestination(form);
+            App.OracleDestination(form);
             App.Export(form, false);
 
             Assert.Equal(new[] { "Structure Only: You have chosen to copy only the data objects, without any data.  Continue?",

@@ -107,15 +107,43 @@ namespace Data2Data.Tests
         }
 
         /// <summary>
+        /// Types each (control name, text) pair into a login control.
+        /// </summary>
+        private static void Fill(Control login, string[] fields)
+        {
+            for (int i = 0; i + 1 < fields.Length; i += 2)
+                Type(login, fields[i], fields[i + 1]);
+        }
+
+        /// <summary>
         /// Opens a new export from the main window's menu, the source's login filled in.
         /// </summary>
         public static ExportForm NewExport(string menuItem, params string[] login)
         {
             Click(Main, menuItem);
             ExportForm form = Run(() => (ExportForm)Main.ActiveMdiChild);
-            for (int i = 0; i + 1 < login.Length; i += 2)
-                Type(Field<Control>(form, "ucLoginSource"), login[i], login[i + 1]);
+            Fill(Field<Control>(form, "ucLoginSource"), login);
             return form;
+        }
+
+        /// <summary>
+        /// A new MySQL export logged in to d2d_my with every object type.
+        /// </summary>
+        public static ExportForm MySqlSource()
+        {
+            ExportForm form = NewExport("mySqlMenuItem", "txtServer", "localhost", "txtDatabase", Db.MySqlSource,
+                "txtUserName", Db.MySqlSource, "txtPassword", Db.MySqlSource);
+            Login(form, 3, 4);
+            return form;
+        }
+
+        /// <summary>
+        /// The Oracle (stand-in) destination chosen and logged in as d2d_ora.
+        /// </summary>
+        public static void OracleDestination(ExportForm form)
+        {
+            Destination(form, "Oracle Data Provider for .NET", "txtDataSource", "localhost", "txtUserName", Db.OracleDestination,
+                "txtPassword", Db.OracleDestination);
         }
 
         /// <summary>
@@ -165,8 +193,7 @@ namespace Data2Data.Tests
                 providers.SelectedIndex = providers.Items.IndexOf(description);
             });
             Press(form, "btnContinue");
-            for (int i = 0; i + 1 < login.Length; i += 2)
-                Type(Field<Control>(form, "ucLoginDest"), login[i], login[i + 1]);
+            Fill(Field<Control>(form, "ucLoginDest"), login);
         }
 
         public static void Export(ExportForm form, bool withData)

@@ -212,9 +212,7 @@ namespace Data2Data.Tests
         public void CheckingAKeyChecksItsTableAndTheCountsFollowTheTree()
         {
             Db.Reset(Db.MySqlSource, Db.MySqlSchema);
-            ExportForm form = App.NewExport("mySqlMenuItem", "txtServer", "localhost", "txtDatabase", Db.MySqlSource,
-                "txtUserName", Db.MySqlSource, "txtPassword", Db.MySqlSource);
-            App.Login(form, 3, 4);
+            ExportForm form = App.MySqlSource();
             Base_Classes.BaseLogin login = App.Field<Base_Classes.BaseLogin>(form, "ucLoginSource");
 
             App.Check(form, "TABLES/orders/FOREIGN KEYS/fk_orders_customers");
@@ -277,12 +275,9 @@ namespace Data2Data.Tests
                 "customer_addresses_history (id))", "CREATE INDEX ix_customer_addresses_city ON customer_addresses_history (city)",
                 "CREATE INDEX ix_customer_addresses_zip ON customer_addresses_history (zip)");
             Db.Reset(Db.OracleDestination);
-            ExportForm form = App.NewExport("mySqlMenuItem", "txtServer", "localhost", "txtDatabase", Db.MySqlSource,
-                "txtUserName", Db.MySqlSource, "txtPassword", Db.MySqlSource);
-            App.Login(form, 3, 4);
+            ExportForm form = App.MySqlSource();
             App.Check(form, "TABLES/customer_addresses_history");
-            App.Destination(form, "Oracle Data Provider for .NET", "txtDataSource", "localhost", "txtUserName", Db.OracleDestination,
-                "txtPassword", Db.OracleDestination);
+            App.OracleDestination(form);
             App.Export(form, false);
 
             Assert.Equal("Export Results: Your export was successful!", App.Dialogs.Last());

@@ -49,9 +49,7 @@ namespace Data2Data.Tests
         public void SqlServerDestinationReportsTheMissingServerAndStaysReady()
         {
             Db.Reset(Db.MySqlSource, Db.MySqlSchema);
-            ExportForm form = App.NewExport("mySqlMenuItem", "txtServer", "localhost", "txtDatabase", Db.MySqlSource,
-                "txtUserName", Db.MySqlSource, "txtPassword", Db.MySqlSource);
-            App.Login(form, 3, 4);
+            ExportForm form = App.MySqlSource();
             App.Check(form, "TABLES/products");
             App.Destination(form, ".Net Framework Data Provider for SqlServer", "txtServer", "localhost,1", "txtOwner", "dbo",
                 "txtDatabase", "sales");
