@@ -68,8 +68,9 @@ namespace Data2Data
             srcCmd.Connection = D2DSourceData.SourceConnectionObject;
             srcCmd.Connection.Open();
 
-            // Handlers are added on every call and never removed, so repeat exports pile up
-            // subscriptions on the same form.
+            // Removed first, so a form that exports again keeps one subscription of each.
+            expFrm.CancelProcessing -= new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
+            expFrm.ProcessingComplete -= new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             expFrm.CancelProcessing += new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
             expFrm.ProcessingComplete += new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
 
@@ -115,7 +116,8 @@ namespace Data2Data
                                 D2DUtils.WriteToDataLog(srcCmd.CommandText);
                                 // The whole source table is loaded into memory before any rows are
                                 // written.
-                                srcDataTable.Load(srcCmd.ExecuteReader());
+                                using (DbDataReader reader = srcCmd.ExecuteReader())
+                                    srcDataTable.Load(reader);
 
                                 //loop over our DataTable rows
                                 int rowCtr = 0;
@@ -166,13 +168,21 @@ namespace Data2Data
                                         // insert names only the non-null columns of its row.
                                         if (!dtRow[dc].Equals(DBNull.Value))
                                         {
+                                            // Column names are quoted like the table name, so
+                                            // reserved words and spaces are kept.
+                                            string colName = dc.ColumnName;
+                                            if (typeDest.Name.Equals("MySQLLogin"))
+                                                colName = "`" + colName + "`";
+                                            else if (typeDest.Name.Equals("SQLServerLogin"))
+                                                colName = "[" + colName + "]";
+
                                             // Finds the last column by position, so when that
                                             // column is null the list ends with a comma that is
                                             // replaced below.
                                             if (colCtr < srcDataTable.Columns.Count)
-                                                sb.Append(dc.ColumnName + ",");
+                                                sb.Append(colName + ",");
                                             else
-                                                sb.Append(dc.ColumnName + ")");
+                                                sb.Append(colName + ")");
                                         }
 
                                         colCtr++;
@@ -183,6 +193,9 @@ namespace Data2Data
                                         sb.Remove(sb.ToString().Length - 1, 1);
                                         sb.Append(") ");
                                     }
+                                    // A row with every column null names no column.
+                                    else if (sb.ToString().EndsWith("("))
+                                        sb.Append(") ");
 
                                     //assemble our VALUE clause
                                     colCtr = 1;

@@ -40,6 +40,10 @@ namespace Data2Data
                     error = "Provider " + providerName + " not currently supported.";
                 }
             }
+            else
+            {
+                error = "No provider name was given.";
+            }
 
             return providerObjectsObtained;
         }
@@ -77,7 +81,9 @@ namespace Data2Data
             }
             catch (Exception ex)
             {
-                DisplayException(ex);
+                // Not DisplayException, which writes to this same log again.
+                WriteToErrorLog(ex.ToString());
+                MessageBox.Show(ex.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

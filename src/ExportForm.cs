@@ -681,7 +681,9 @@ namespace Data2Data
                     this.cboDestDB.Enabled = false;
                     this.panelDestination.Focus();
                 }
-                else
+                // A declined deprecation warning for Microsoft's Oracle provider is not a
+                // provider that is unsupported.
+                else if (D2DDestData.ProviderNamespace != "System.Data.OracleClient")
                 {
                     D2DUtils.DisplayInformation("The provider you've chosen is not currently supported for export.  Please choose another.", "Choose Provider");
                 }
@@ -694,8 +696,9 @@ namespace Data2Data
                 this.label3.Enabled = true;
                 this.cboDestDB.Enabled = true;
 
-                // once we've unloaded the DB provider, we must unload the UserControl
-                this.panelDestination.Controls.Remove(panelDestination.Controls[0]);
+                // once we've unloaded the DB provider, we must unload the UserControl, and
+                // disposing it also takes it out of the panel
+                this.panelDestination.Controls[0].Dispose();
             }
         }
 

@@ -301,7 +301,15 @@ namespace Data2Data.MySQL
                 }
                 else if (field.DataType == "NVARCHAR")
                 {
-                    destDataType = "VARCHAR(" + field.CharSize * 2 + ")";
+                    // A CharSize of -1 stands for NVARCHAR(MAX), so TEXT is used.
+                    if (field.CharSize == -1)
+                    {
+                        destDataType = "TEXT";
+                    }
+                    else
+                    {
+                        destDataType = "VARCHAR(" + field.CharSize * 2 + ")";
+                    }
                 }
                 else if (field.DataType == "TEXT")
                 {
@@ -314,11 +322,12 @@ namespace Data2Data.MySQL
                     destDataType = "LONGBLOB";
                 }
                 else if (field.DataType == "DATETIME" ||
-                    field.DataType == "SMALL-DATETIME")
+                    field.DataType == "SMALLDATETIME")
                 {
                     destDataType = "DATETIME";
                 }
-                else if (field.DataType == "NUMERIC")
+                else if (field.DataType == "NUMERIC" ||
+                    field.DataType == "DECIMAL")
                 {
                     // NUMERIC with no precision and no scale is treated as a whole number.
                     if (field.Precision == 0 && field.Scale == 0)
@@ -329,6 +338,10 @@ namespace Data2Data.MySQL
                     {
                         destDataType = "DECIMAL(" + field.Precision + "," + field.Scale + ")";
                     }
+                }
+                else if (field.DataType == "BIGINT")
+                {
+                    destDataType = "BIGINT(20)";
                 }
                 else
                 {
@@ -403,7 +416,7 @@ namespace Data2Data.MySQL
                 }
                 else if (field.DataType == "LONG RAW")
                 {
-                    destDataType = "IMAGE";
+                    destDataType = "LONGBLOB";
                 }
                 else if (field.DataType == "NCHAR")
                 {

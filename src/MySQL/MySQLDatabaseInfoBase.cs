@@ -15,15 +15,14 @@ namespace Data2Data.MySQL
     {
         public DataTable GetSchemaTables(MySqlConnection conn, string owner)
         {
-            // The fourth restriction selects only the "BASE TABLE" type, which leaves views out.
-            // The owner argument is not used.
-            return conn.GetSchema("Tables", new string[4] { null, null, null, "BASE TABLE" });
+            // The second restriction is the owner's schema, and the fourth selects only the
+            // "BASE TABLE" type, which leaves views out.
+            return conn.GetSchema("Tables", new string[4] { null, owner, null, "BASE TABLE" });
         }
 
         /// <summary>
-        /// Gets every index in the database and keeps the PRIMARY ones for tableName. The match is
-        /// by table name only, so a table of the same name in another schema is also included. The
-        /// owner argument is not used.
+        /// Gets every index in the database and keeps the PRIMARY ones for tableName in the
+        /// owner's schema.
         /// </summary>
         public DataTable GetSchemaPrimaryKeys(MySqlConnection conn, string owner, string tableName)
         {
@@ -33,7 +32,8 @@ namespace Data2Data.MySQL
             DataTable srcTablePriKeys = srcTableIndexes.Clone();
             foreach (DataRow row in srcTableIndexes.Rows)
             {
-                if (row["TABLE_NAME"].ToString() == tableName && Convert.ToBoolean(row["PRIMARY"]))
+                if (row["index_schema"].ToString() == owner &&
+                    row["TABLE_NAME"].ToString() == tableName && Convert.ToBoolean(row["PRIMARY"]))
                 {
                     srcTablePriKeys.ImportRow(row);
                 }
@@ -164,7 +164,9 @@ namespace Data2Data.MySQL
 
         public DataTable GetSchemaColumns(MySqlConnection conn, string tableName)
         {
-            return base.GetSchemaColumns(conn, tableName);
+            // Restricted to the connection's schema, so a table of the same name in another
+            // schema adds no columns.
+            return conn.GetSchema("Columns", new string[3] { null, conn.Database, tableName });
         }
     }
 }

@@ -45,6 +45,9 @@ namespace Data2Data.MySQL
             bool ret = true;
             DDL = string.Empty;
             List<string> indexNames = new List<string>();
+            // Removed first, so a form that exports again keeps one subscription of each.
+            expFrm.CancelProcessing -= new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
+            expFrm.ProcessingComplete -= new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             expFrm.CancelProcessing += new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
             expFrm.ProcessingComplete += new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
 
@@ -211,6 +214,9 @@ namespace Data2Data.MySQL
             // block only closes the connection.
             MySqlTransaction transaction = conn.BeginTransaction();
             MySQLDBWrite mw = new MySQLDBWrite();
+            // Removed first, so a form that exports again keeps one subscription of each.
+            expFrm.CancelProcessing -= new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
+            expFrm.ProcessingComplete -= new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             expFrm.CancelProcessing += new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
             expFrm.ProcessingComplete += new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
 
@@ -357,18 +363,22 @@ namespace Data2Data.MySQL
             }
 
             int x = sbDest.ToString().LastIndexOf(",");
-            // The closing ") " is added only when a trailing comma is removed. A row where every
-            // column is null leaves the statement unclosed.
+            // The trailing comma is replaced by the closing ") ". A row where every column is null
+            // has no value, and its empty list is closed as it is.
             if (x.Equals(sbDest.ToString().Length - 1)) // if comma ends the select, then chop the comma
             {
                 sbDest.Remove(sbDest.ToString().Length - 1, 1);
                 sbDest.Append(") ");
             }
+            else if (sbDest.ToString().EndsWith("("))
+                sbDest.Append(") ");
             if (sbLog.ToString().LastIndexOf(",").Equals(sbLog.ToString().Length - 1)) // if comma ends the select, then chop the comma
             {
                 sbLog.Remove(sbLog.ToString().Length - 1, 1);
                 sbLog.Append(") ");
             }
+            else if (sbLog.ToString().EndsWith("("))
+                sbLog.Append(") ");
 
             // Opens a new connection for each row inserted.
             using (MySqlConnection conn = new MySqlConnection(D2DDestData.DestinationConnectionString))
@@ -391,6 +401,8 @@ namespace Data2Data.MySQL
                                     cmd.Parameters.AddWithValue("?" + col.ColumnName, 1);
                                 else
                                     cmd.Parameters.AddWithValue("?" + col.ColumnName, 0);
+                            else if (col.DataType == typeof(decimal) || col.DataType == typeof(double) || col.DataType == typeof(float))
+                                cmd.Parameters.AddWithValue("?" + col.ColumnName, row[col]);
                             else
                                 cmd.Parameters.AddWithValue("?" + col.ColumnName, row[col].ToString());
                         }

@@ -46,7 +46,18 @@ namespace Data2Data.OleDb
             if (conn == null)
                 return null;
 
-            return conn.GetSchema("ForeignKeyColumns", new string[] { null, null, fkName});
+            // The Foreign_Keys rowset has a row per key column, but no restriction on the key's
+            // name, so the rows are filtered here.
+            DataTable data = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys, null);
+            DataTable dtResults = data.Clone();
+            foreach (DataRow dr in data.Rows)
+            {
+                if (dr["FK_NAME"].ToString() == fkName)
+                {
+                    dtResults.ImportRow(dr);
+                }
+            }
+            return dtResults;
         }
 
         public DataTable GetSchemaIndexes(OleDbConnection conn, string tableName)
@@ -90,12 +101,13 @@ namespace Data2Data.OleDb
         }
 
         /// <summary>
-        /// Reads every index column in the database and filters by table and index name in memory.
+        /// Reads the table's Indexes rowset, a row per index column, and filters by index name in
+        /// memory.
         /// </summary>
         public DataTable GetSchemaIndexColumns(OleDbConnection conn, string tableName, string indexName)
         {
             DataTable data = new DataTable();
-            data = conn.GetSchema("IndexColumns");
+            data = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes, new object[] { null, null, null, null, tableName });
 
             DataTable dtResults = data.Clone();
 

@@ -300,6 +300,10 @@ namespace Data2Data.Oracle
                 {
                     newDatatype = "NUMBER(5)";
                 }
+                else if (field.DataType == "BIGINT")
+                {
+                    newDatatype = "NUMBER(19)";
+                }
                 else if (field.DataType == "TINYINT")
                 {
                     newDatatype = "NUMBER(3)";
@@ -352,9 +356,16 @@ namespace Data2Data.Oracle
                 }
                 else if (field.DataType == "NVARCHAR")
                 {
-                    // NVARCHAR is doubled the same way but becomes VARCHAR rather than VARCHAR2,
-                    // and an unbounded size of -1 gives VARCHAR(-2).
-                    newDatatype = "VARCHAR(" + (field.CharSize * 2) + ")";
+                    // NVARCHAR is doubled the same way but becomes VARCHAR rather than VARCHAR2.
+                    // An unbounded size of -1 maps to CLOB, as TEXT does.
+                    if (field.CharSize == -1)
+                    {
+                        newDatatype = "CLOB";
+                    }
+                    else
+                    {
+                        newDatatype = "VARCHAR(" + (field.CharSize * 2) + ")";
+                    }
                 }
                 else if (field.DataType == "TEXT")
                 {
@@ -364,11 +375,11 @@ namespace Data2Data.Oracle
                 {
                     newDatatype = "BLOB";
                 }
-                else if ((field.DataType == "DATETIME") || (field.DataType == "SMALL-DATETIME"))
+                else if ((field.DataType == "DATETIME") || (field.DataType == "SMALLDATETIME"))
                 {
                     newDatatype = "DATE";
                 }
-                else if (field.DataType == "NUMERIC")
+                else if ((field.DataType == "NUMERIC") || (field.DataType == "DECIMAL"))
                 {
                     // A zero precision and zero scale yields INT rather than NUMBER(0,0).
                     if ((field.Precision == 0) && (field.Scale == 0))
@@ -459,7 +470,7 @@ namespace Data2Data.Oracle
                 }
                 else if (field.DataType == "VARBINARY")
                 {
-                    newDatatype = "RAW";
+                    newDatatype = "RAW(" + field.CharSize + ")";
                 }
                 else if (field.DataType == "TEXT")
                 {
@@ -519,7 +530,7 @@ namespace Data2Data.Oracle
                 }
                 else if ((field.DataType == "128") || (field.DataType == "204"))
                 {
-                    newDatatype = "RAW";
+                    newDatatype = "RAW(" + field.CharSize + ")";
                 }
                 else if (field.DataType == "129")
                 {
@@ -553,10 +564,22 @@ namespace Data2Data.Oracle
                 {
                     newDatatype = "NUMBER(5)";
                 }
+                else
+                {
+                    // Unlisted codes are kept as text, as the character codes above are.
+                    if (field.CharSize <= 0)
+                    {
+                        newDatatype = "CLOB";
+                    }
+                    else
+                    {
+                        newDatatype = "VARCHAR2(" + field.CharSize + ")";
+                    }
+                }
             }
             #endregion
 
-            // A login form of any other class also returns an empty string.
+            // A login form of any other class returns an empty string.
             return newDatatype;
         }
 

@@ -44,9 +44,9 @@ namespace Data2Data.Oracle
             DDL = String.Empty;
             List<string> indexList = new List<string>();
 
-            // Handlers are added on every call and never removed, so repeated runs against the
-            // same form pile up duplicate subscriptions. That is harmless only because each one
-            // sets the same flag.
+            // Removed first, so a form that exports again keeps one subscription of each.
+            expFrm.CancelProcessing -= new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
+            expFrm.ProcessingComplete -= new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             expFrm.CancelProcessing += new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
             expFrm.ProcessingComplete += new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             try
@@ -225,6 +225,9 @@ namespace Data2Data.Oracle
             conn.Open();
             OracleTransaction trans = conn.BeginTransaction();
             OracleDBWrite oraWrite = new OracleDBWrite();
+            // Removed first, so a form that exports again keeps one subscription of each.
+            expFrm.CancelProcessing -= new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
+            expFrm.ProcessingComplete -= new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             expFrm.CancelProcessing += new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
             expFrm.ProcessingComplete += new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             try
@@ -413,10 +416,14 @@ namespace Data2Data.Oracle
                                 else
                                     cmd.Parameters.Add(":" + column.ColumnName, 'N');
                             }
+                            else if (column.DataType == typeof(decimal) || column.DataType == typeof(double) || column.DataType == typeof(float))
+                            {
+                                cmd.Parameters.Add(":" + column.ColumnName, row[column]);
+                            }
                             else
                             {
-                                // Any other type, numbers included, is bound as its ToString()
-                                // text and converted by the database.
+                                // Any other type, whole numbers included, is bound as its
+                                // ToString() text and converted by the database.
                                 cmd.Parameters.Add(":" + column.ColumnName, row[column].ToString());
                             }
                         }

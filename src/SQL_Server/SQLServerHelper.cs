@@ -44,8 +44,9 @@ namespace Data2Data.SQL_Server
             bool ret = true;
             DDL = string.Empty;
             List<string> indexNames = new List<string>();
-            // A new handler is added on every call and never removed, so repeated exports on the
-            // same form stack up handlers. Each one only sets or clears the same flag.
+            // Removed first, so a form that exports again keeps one subscription of each.
+            expFrm.CancelProcessing -= new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
+            expFrm.ProcessingComplete -= new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             expFrm.CancelProcessing += new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
             expFrm.ProcessingComplete += new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
 
@@ -219,6 +220,9 @@ namespace Data2Data.SQL_Server
             List<string> fkKeyNames = new List<string>();
             conn.Open();
             SqlDBWrite sw = new SqlDBWrite();
+            // Removed first, so a form that exports again keeps one subscription of each.
+            expFrm.CancelProcessing -= new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
+            expFrm.ProcessingComplete -= new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             expFrm.CancelProcessing += new ExportForm.CancelProcessingHandler(expFrm_CancelProcessing);
             expFrm.ProcessingComplete += new ExportForm.ProcessingCompleteHandler(expFrm_ProcessingComplete);
             
@@ -373,7 +377,8 @@ namespace Data2Data.SQL_Server
 
             int x = sbDest.ToString().LastIndexOf(",");
             // The ") " is added only when a trailing comma was removed. If every column is null,
-            // nothing is appended and the statement stays unclosed.
+            // nothing is appended and the statement stays unclosed; SQL Server has no empty
+            // column list to close it with.
             if (x.Equals(sbDest.ToString().Length - 1)) // if comma ends the select, then chop the comma
             {
                 sbDest.Remove(sbDest.ToString().Length - 1, 1);
@@ -395,14 +400,17 @@ namespace Data2Data.SQL_Server
                     {
                         if (!row[col].Equals(DBNull.Value))
                         {
-                            // Every type except DateTime and byte arrays is sent as its string
-                            // form, so the server has to convert it to the column's type.
+                            // Every type except DateTime, byte arrays and fractional numbers is
+                            // sent as its string form, so the server has to convert it to the
+                            // column's type.
                             if (col.DataType.Name == "String")
                                 cmd.Parameters.AddWithValue("@" + col.ColumnName, row[col].ToString());
                             else if (col.DataType.Name == "DateTime")
                                 cmd.Parameters.AddWithValue("@" + col.ColumnName, Convert.ToDateTime(row[col]));
                             else if (col.DataType.Name == "Byte[]")
                                 cmd.Parameters.AddWithValue("@" + col.ColumnName, (byte[])row[col]);
+                            else if (col.DataType == typeof(decimal) || col.DataType == typeof(double) || col.DataType == typeof(float))
+                                cmd.Parameters.AddWithValue("@" + col.ColumnName, row[col]);
                             else
                                 cmd.Parameters.AddWithValue("@" + col.ColumnName, row[col].ToString());
                         }

@@ -49,9 +49,9 @@ namespace Data2Data.SQL_Server
                 {
                     if (fld.Order == i)
                     {
-                        // The column name is written without brackets, unlike the table name. A
-                        // name that needs quoting reaches the statement as it is.
-                        sb.Append(fld.Name + " " + TranslateDataType(fld, sourceLogin) + " ");
+                        // The column name is bracketed like the table name, so reserved words
+                        // and spaces are kept.
+                        sb.Append("[" + fld.Name + "] " + TranslateDataType(fld, sourceLogin) + " ");
 
                         if (fld.Nullable == false)
                         {
@@ -116,11 +116,11 @@ namespace Data2Data.SQL_Server
             StringBuilder sb = new StringBuilder();
 
             // This changes the caller's primary key object, not only the statement. Any later use
-            // of priKey.Name sees the truncated value. For example, a 30-character name keeps its
-            // first 24 characters.
-            if (priKey.Name.Length > 24) //max length for constraint names is 30
+            // of priKey.Name sees the truncated value. For example, a 130-character name keeps its
+            // first 128 characters.
+            if (priKey.Name.Length > 128) //max length for constraint names is 128
             {
-                priKey.Name = priKey.Name.Substring(0, 24);
+                priKey.Name = priKey.Name.Substring(0, 128);
             }
 
             //MySql data converter doesn't retain the same name that is given
@@ -152,7 +152,7 @@ namespace Data2Data.SQL_Server
                 {
                     if (fld.Order == i)
                     {
-                        sb.Append(fld.Name);
+                        sb.Append("[" + fld.Name + "]");
 
                         if (i < priKey.Fields.Count)
                         {
@@ -204,7 +204,7 @@ namespace Data2Data.SQL_Server
                 {
                     if (fld.Order == i)
                     {
-                        sb.Append(fld.Name);
+                        sb.Append("[" + fld.Name + "]");
 
                         if (i < fgnKey.Fields.Count)
                         {
@@ -246,7 +246,7 @@ namespace Data2Data.SQL_Server
                             {
                                 if (fld.Order == i)
                                 {
-                                    sb.Append(fld.Name);
+                                    sb.Append("[" + fld.Name + "]");
 
                                     if (i < pri.Fields.Count)
                                     {
@@ -302,7 +302,7 @@ namespace Data2Data.SQL_Server
                 {
                     if (fld.Order == i)
                     {
-                        sb.Append(fld.Name);
+                        sb.Append("[" + fld.Name + "]");
 
                         if (i < index.Fields.Count)
                         {
@@ -539,14 +539,16 @@ namespace Data2Data.SQL_Server
                 else if (field.DataType == "130" || field.DataType == "8" || field.DataType == "200" || field.DataType == "202")
                 {
                     // In this group, a CharSize of zero or less gives TEXT. This test is wider
-                    // than the -1 test used in the other branches.
+                    // than the -1 test used in the other branches. All but 200 (VarChar) are
+                    // Unicode, so they get the N types.
+                    string unicode = field.DataType == "200" ? string.Empty : "N";
                     if (field.CharSize <= 0)
                     {
-                        type = "TEXT";
+                        type = unicode + "TEXT";
                     }
                     else
                     {
-                        type = "VARCHAR(" + field.CharSize + ")";
+                        type = unicode + "VARCHAR(" + field.CharSize + ")";
                     }
                 }
                 else if (field.DataType == "7" || field.DataType == "133" || field.DataType == "64" || field.DataType == "137" || field.DataType == "134" || field.DataType == "135")

@@ -19,13 +19,13 @@ namespace Data2Data.SQL_Server
         ///  Gets schema primary keys
         public DataTable GetSchemaPrimaryKeys(SqlConnection conn, string owner, string tableName)
         {
-            // Only clustered indexes (type 1) are returned, matched by table name alone, so the
-            // owner argument is ignored and a same-named table in another schema also matches.
+            // Only the primary key index of the owner's table is returned, clustered or not.
             string strSQL = "select sys.indexes.* from sys.indexes, sys.tables " +
-                            "where sys.indexes.type = 1 and sys.indexes.object_id = sys.tables.object_id " +
-                            "and sys.tables.name = @tableName";
+                            "where sys.indexes.is_primary_key = 1 and sys.indexes.object_id = sys.tables.object_id " +
+                            "and sys.tables.name = @tableName and schema_name(sys.tables.schema_id) = @owner";
             SqlCommand myCommand = new SqlCommand(strSQL, conn);
             myCommand.CommandType = CommandType.Text;
+            myCommand.Parameters.AddWithValue("@owner", (object)owner ?? DBNull.Value);
             // A null table name is sent as DBNull, so the comparison matches no rows and an empty
             // table comes back instead of an error.
             myCommand.Parameters.AddWithValue("@tableName", (object)tableName ?? DBNull.Value);
@@ -102,8 +102,8 @@ namespace Data2Data.SQL_Server
         ///   Gets columns for a table
         public DataTable GetSchemaColumns(SqlConnection conn, string owner, string tableName)
         {
-            // The owner is dropped here and the lookup goes by table name alone.
-            return GetSchemaColumns(conn, tableName);
+            // Restriction order for Columns is catalog, owner, table.
+            return conn.GetSchema("Columns", new string[] { null, owner, tableName });
         }
     }
 

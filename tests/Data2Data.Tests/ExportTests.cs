@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -47,11 +48,19 @@ namespace Data2Data.Tests
             Db.Reset(Db.MySqlSource, Db.MySqlSchema);
             ExportForm form = App.NewExport("mySqlMenuItem", "txtServer", "localhost", "txtDatabase", Db.MySqlSource,
                 "txtUserName", Db.MySqlSource);
+            Control login = App.Field<Control>(form, "ucLoginSource");
+            App.Run(() => App.Field<CheckedListBox>(login, "chlbObjectTypes").SelectedIndex = 0);
+            App.Press(login, "btnLogin");
             App.Login(form, 3, 4);
-            Assert.Equal(new[] { "Login: Please enter a user name and password." }, App.Dialogs);
+            App.Type(login, "txtPassword", "wrong");
+            Assert.False(App.Run(() => ((Interfaces.ILogin)login).Login()));
+            Assert.Equal(3, App.Dialogs.Count);
+            Assert.Equal(new[] { "Display Available Objects: Please choose at least one Object Type to display.",
+                "Login: Please enter a user name and password." }, App.Dialogs.Take(2));
+            Assert.StartsWith("Error!: ", App.Dialogs[2]);
 
-            App.Type(App.Field<Control>(form, "ucLoginSource"), "txtPassword", Db.MySqlSource);
-            App.Press(App.Field<Control>(form, "ucLoginSource"), "btnLogin");
+            App.Type(login, "txtPassword", Db.MySqlSource);
+            App.Press(login, "btnLogin");
             Assert.Equal("customers(PRIMARY KEYS(PRIMARY : id + region), INDEXES(ix_customers_name : name))",
                 Tree(App.Node(form, "TABLES/customers")));
             Assert.Equal("orders(PRIMARY KEYS(PRIMARY : order_id), FOREIGN KEYS(fk_orders_customers : cust_id + cust_region))",
@@ -66,6 +75,15 @@ namespace Data2Data.Tests
             Assert.Equal(new[] { "id", "region" }, customers.PrimaryKeys.Single().Fields.Select(f => f.Name));
             Assert.False(D2DSourceData.Tables.Single(t => t.Name == "orders").Chosen);
             Assert.True(App.Run(() => App.Field<Button>(form, "btnContinue").Enabled));
+
+            // A connection string's own database, not the stale database box, and none of the
+            // other schemas the account may read.
+            Db.Reset(Db.OracleDestination, "CREATE TABLE customers (id INT NOT NULL PRIMARY KEY, city VARCHAR(20))");
+            App.Run(() => App.Field<RadioButton>(login, "radConnectString").Checked = true);
+            App.Type(login, "txtConnectString", "Server=localhost;Database=d2d_ora;Uid=d2d_ora;Pwd=d2d_ora");
+            App.Press(login, "btnLogin");
+            Assert.Equal("d2d_ora(TABLES(customers(PRIMARY KEYS(PRIMARY : id))))", Tree(App.Node(form, "TABLES").Parent));
+            Assert.Equal(2, D2DSourceData.Tables.Single().Fields.Count);
             App.Run(() => form.Close());
         }
 
@@ -95,19 +113,20 @@ namespace Data2Data.Tests
             App.Destination(form, ".Net Framework Data Provider for Odbc");
             App.OnDialog = f => DialogResult.No;
             App.Destination(form, ".Net Framework Data Provider for Oracle");
-            Assert.Equal(3, App.Dialogs.Count);
+            Assert.Equal(2, App.Dialogs.Count);
             Assert.Equal("Choose Provider: The provider you've chosen is not currently supported for export.  Please choose another.", App.Dialogs[0]);
             Assert.StartsWith("Warning!: The '.Net Framework Data Provider for Oracle' is being deprecated", App.Dialogs[1]);
-            Assert.Equal(App.Dialogs[0], App.Dialogs[2]);
 
             Assert.True(App.Run(() => App.Field<Button>(form, "btnContinue").Right <= form.ClientSize.Width &&
                 App.Field<Button>(form, "btnExport").Left >= form.ClientSize.Width));
             App.Destination(form, MYSQL);
-            Assert.IsType<MySQL.User_Controls.MySQLLogin>(App.Run(() => App.Field<Panel>(form, "panelDestination").Controls[0]));
+            Control destination = App.Run(() => App.Field<Panel>(form, "panelDestination").Controls[0]);
+            Assert.IsType<MySQL.User_Controls.MySQLLogin>(destination);
             Assert.Equal("<< Collapse", App.Run(() => App.Field<Button>(form, "btnContinue").Text));
             Assert.True(App.Run(() => App.Field<Button>(form, "btnExport").Right <= form.ClientSize.Width));
             App.Press(form, "btnContinue");
             Assert.Equal(0, App.Run(() => App.Field<Panel>(form, "panelDestination").Controls.Count));
+            Assert.True(destination.IsDisposed);
             Assert.Equal("Continue >>", App.Run(() => App.Field<Button>(form, "btnContinue").Text));
             App.Run(() => form.Close());
         }
@@ -141,7 +160,20 @@ namespace Data2Data.Tests
         public void ExportSchemaAndDataFromMySqlToOracle()
         {
             ExportForm form = CustomersAndOrdersToOracle();
-            App.Export(form, true);
+            // Under a culture that writes decimals with a comma, as a user's may.
+            App.Run(() =>
+            {
+                System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    App.Export(form, true);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
+            });
 
             Assert.Equal(new[] { "Structure And Data: You have chosen to copy the data objects as well as the data.  Continue?",
                 "CopyDataDialogBox", "Export Results: Your export was successful!" }, App.Dialogs);
@@ -165,9 +197,15 @@ namespace Data2Data.Tests
             ExportForm form = App.NewExport("oracleMenuItem", "txtDataSource", "localhost", "txtUserName", Db.OracleSource,
                 "txtPassword", Db.OracleSource);
             App.Login(form, 3, 4);
-            Assert.Equal("d2d_orasrc(TABLES(CHILD(PRIMARY KEYS(CHILD_PK : CID), FOREIGN KEYS(FK_CHILD_PARENT : PID + PCODE)), " +
-                "PARENT(PRIMARY KEYS(PARENT_PK : ID + CODE), INDEXES(IX_PARENT_NAME : NAME))), VIEWS(OLD_PARENTS))",
-                Tree(App.Node(form, "TABLES").Parent));
+            string tree = "d2d_orasrc(TABLES(CHILD(PRIMARY KEYS(CHILD_PK : CID), FOREIGN KEYS(FK_CHILD_PARENT : PID + PCODE)), " +
+                "PARENT(PRIMARY KEYS(PARENT_PK : ID + CODE), INDEXES(IX_PARENT_NAME : NAME))), VIEWS(OLD_PARENTS))";
+            Assert.Equal(tree, Tree(App.Node(form, "TABLES").Parent));
+            Control login = App.Field<Control>(form, "ucLoginSource");
+            App.Run(() => App.Field<RadioButton>(login, "radConnectString").Checked = true);
+            App.Type(login, "txtUserName", string.Empty);
+            App.Type(login, "txtConnectionString", "Data Source=localhost;User ID=d2d_orasrc;Password=d2d_orasrc");
+            App.Press(login, "btnLogin");
+            Assert.Equal(tree, Tree(App.Node(form, "TABLES").Parent));
             Assert.Equal("NUMERIC(10,0)", new SQL_Server.SqlDBWrite().TranslateDataType(
                 D2DSourceData.Tables.Single(t => t.Name == "PARENT").Fields[0], App.Field<Control>(form, "ucLoginSource")));
             App.Check(form, "TABLES/PARENT");
@@ -182,6 +220,7 @@ namespace Data2Data.Tests
                 Db.Column(Db.MySqlDestination, "SELECT CONCAT_WS('|', ID, CODE, IFNULL(NAME, ''), IFNULL(BORN, ''), " +
                     "IFNULL(NOTES, ''), IFNULL(HEX(PIC), '')) FROM PARENT ORDER BY ID"));
             Assert.Equal(new[] { "1|Ann" }, Db.Column(Db.MySqlDestination, "SELECT CONCAT_WS('|', ID, NAME) FROM OLD_PARENTS"));
+            Assert.Equal(new[] { "7|2" }, Db.Column(Db.MySqlDestination, "SELECT CONCAT_WS('|', CID, `ORDER`) FROM CHILD"));
             Assert.Equal(new[] { "CHILD.FOREIGN KEY", "CHILD.PRIMARY KEY", "PARENT.PRIMARY KEY" }, Db.Column(Db.MySqlDestination,
                 "SELECT CONCAT(table_name, '.', constraint_type) FROM information_schema.table_constraints WHERE table_schema = 'd2d_mydst' ORDER BY 1"));
             Assert.Contains("select * from \"PARENT\"", App.Log("data"));

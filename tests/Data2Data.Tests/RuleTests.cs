@@ -81,8 +81,13 @@ namespace Data2Data.Tests
         [InlineData("MySQL", "Oracle", "DATE", 7, 0, 0, "DATETIME")]
         [InlineData("MySQL", "Oracle", "CLOB", 4000, 0, 0, "LONGBLOB")]
         [InlineData("MySQL", "Oracle", "RAW", 16, 0, 0, "VARBINARY(16)")]
+        [InlineData("MySQL", "Oracle", "LONG RAW", 0, 0, 0, "LONGBLOB")]
         [InlineData("MySQL", "SQLServer", "NVARCHAR", 20, 0, 0, "VARCHAR(40)")]
         [InlineData("MySQL", "SQLServer", "VARCHAR", 0, 0, 0, "TEXT")]
+        [InlineData("MySQL", "SQLServer", "NVARCHAR", -1, 0, 0, "TEXT")]
+        [InlineData("MySQL", "SQLServer", "SMALLDATETIME", 0, 0, 0, "DATETIME")]
+        [InlineData("MySQL", "SQLServer", "DECIMAL", 0, 12, 4, "DECIMAL(12,4)")]
+        [InlineData("MySQL", "SQLServer", "BIGINT", 0, 0, 0, "BIGINT(20)")]
         [InlineData("MySQL", "SQLServer", "NUMERIC", 0, 0, 0, "INT(11)")]
         [InlineData("MySQL", "SQLServer", "XML", -1, 0, 0, "VARCHAR(4000)")]
         [InlineData("MySQL", "OleDb", "3", 0, 0, 0, "INT(11)")]
@@ -101,16 +106,22 @@ namespace Data2Data.Tests
         [InlineData("Oracle", "MySQL", "DATETIME", 0, 0, 0, "DATE")]
         [InlineData("Oracle", "MySQL", "TEXT", 65535, 0, 0, "CLOB")]
         [InlineData("Oracle", "MySQL", "LONGBLOB", 0, 0, 0, "BLOB")]
+        [InlineData("Oracle", "MySQL", "VARBINARY", 16, 0, 0, "RAW(16)")]
         [InlineData("Oracle", "SQLServer", "VARCHAR", -1, 0, 0, "LONG")]
         [InlineData("Oracle", "SQLServer", "NCHAR", 10, 0, 0, "CHAR(20)")]
         [InlineData("Oracle", "SQLServer", "NUMERIC", 0, 0, 0, "INT")]
+        [InlineData("Oracle", "SQLServer", "DECIMAL", 0, 10, 2, "NUMBER(10,2)")]
+        [InlineData("Oracle", "SQLServer", "BIGINT", 0, 0, 0, "NUMBER(19)")]
+        [InlineData("Oracle", "SQLServer", "SMALLDATETIME", 0, 0, 0, "DATE")]
+        [InlineData("Oracle", "SQLServer", "NVARCHAR", -1, 0, 0, "CLOB")]
         [InlineData("Oracle", "SQLServer", "MONEY", 0, 0, 0, "NUMBER(19,4)")]
         [InlineData("Oracle", "OleDb", "3", 0, 0, 0, "INT")]
         [InlineData("Oracle", "OleDb", "130", 0, 0, 0, "CLOB")]
         [InlineData("Oracle", "OleDb", "130", 25, 0, 0, "VARCHAR2(25)")]
         [InlineData("Oracle", "OleDb", "11", 0, 0, 0, "CHAR(1)")]
         [InlineData("Oracle", "OleDb", "131", 0, 12, 3, "NUMBER(12,3)")]
-        [InlineData("Oracle", "OleDb", "999", 10, 0, 0, "")]
+        [InlineData("Oracle", "OleDb", "128", 16, 0, 0, "RAW(16)")]
+        [InlineData("Oracle", "OleDb", "72", 38, 0, 0, "VARCHAR2(38)")]
         [InlineData("Oracle", "Oracle", "NUMBER", 0, 0, 0, "")]
         [InlineData("SQLServer", "Oracle", "NUMBER", 0, 0, 0, "INT")]
         [InlineData("SQLServer", "Oracle", "NUMBER", 0, 10, 2, "NUMERIC(10,2)")]
@@ -123,7 +134,8 @@ namespace Data2Data.Tests
         [InlineData("SQLServer", "MySQL", "LONGBLOB", 0, 0, 0, "VARBINARY(MAX)")]
         [InlineData("SQLServer", "MySQL", "VARCHAR", 40, 0, 0, "VARCHAR(40)")]
         [InlineData("SQLServer", "MySQL", "ENUM", -1, 0, 0, "IMAGE")]
-        [InlineData("SQLServer", "OleDb", "202", 0, 0, 0, "TEXT")]
+        [InlineData("SQLServer", "OleDb", "202", 0, 0, 0, "NTEXT")]
+        [InlineData("SQLServer", "OleDb", "200", 30, 0, 0, "VARCHAR(30)")]
         [InlineData("SQLServer", "OleDb", "128", 16, 0, 0, "VARBINARY(16)")]
         [InlineData("SQLServer", "OleDb", "6", 0, 0, 0, "MONEY")]
         [InlineData("SQLServer", "OleDb", "11", 0, 0, 0, "BIT")]
@@ -137,7 +149,7 @@ namespace Data2Data.Tests
 
         /// <summary>
         /// Columns in their Order with NOT NULL, the table mapped for the data copy, the primary key
-        /// named by source kind (a kept name cut to 24), and the foreign key referencing the parent
+        /// named by source kind (a kept name cut to 24 for MySQL), and the foreign key referencing the parent
         /// key's columns.
         /// </summary>
         [Theory]
@@ -149,13 +161,13 @@ namespace Data2Data.Tests
             "ALTER TABLE `orders` ADD CONSTRAINT `a_primary_key_with_a_lon` PRIMARY KEY ( `id` ) ",
             "ALTER TABLE `orders` ADD CONSTRAINT `fk_1` FOREIGN KEY ( `cust_id`, `cust_region` ) REFERENCES `customers` ( `id`, `region` ) ",
             "CREATE VIEW `v` AS select `a` from `orders`;")]
-        [InlineData("SQLServer", "MySQL", "CREATE TABLE [orders] ( id INT NOT NULL , note VARCHAR(20) ) ",
-            "ALTER TABLE [orders] ADD CONSTRAINT [orders_PK] PRIMARY KEY ( id ) ",
-            "ALTER TABLE [orders] ADD CONSTRAINT fk_1 FOREIGN KEY ( cust_id, cust_region ) REFERENCES [customers] ( id, region ) ",
+        [InlineData("SQLServer", "MySQL", "CREATE TABLE [orders] ( [id] INT NOT NULL , [note] VARCHAR(20) ) ",
+            "ALTER TABLE [orders] ADD CONSTRAINT [orders_PK] PRIMARY KEY ( [id] ) ",
+            "ALTER TABLE [orders] ADD CONSTRAINT fk_1 FOREIGN KEY ( [cust_id], [cust_region] ) REFERENCES [customers] ( [id], [region] ) ",
             "CREATE VIEW v AS select a from orders;")]
-        [InlineData("SQLServer", "Oracle", "CREATE TABLE [orders] ( id INT NOT NULL , note VARCHAR(20) ) ",
-            "ALTER TABLE [orders] ADD CONSTRAINT [a_primary_key_with_a_lon] PRIMARY KEY ( id ) ",
-            "ALTER TABLE [orders] ADD CONSTRAINT fk_1 FOREIGN KEY ( cust_id, cust_region ) REFERENCES [customers] ( id, region ) ",
+        [InlineData("SQLServer", "Oracle", "CREATE TABLE [orders] ( [id] INT NOT NULL , [note] VARCHAR(20) ) ",
+            "ALTER TABLE [orders] ADD CONSTRAINT [a_primary_key_with_a_long_name] PRIMARY KEY ( [id] ) ",
+            "ALTER TABLE [orders] ADD CONSTRAINT fk_1 FOREIGN KEY ( [cust_id], [cust_region] ) REFERENCES [customers] ( [id], [region] ) ",
             "CREATE VIEW v AS select a from orders;")]
         public void EachDestinationWritesItsStatements(string destination, string sourceKind, string table, string primaryKey,
             string foreignKey, string view)

@@ -34,6 +34,32 @@ namespace Data2Data.Tests
         }
 
         [Fact]
+        public void AnActivityLogThatCannotBeOpenedIsReportedAndTheErrorLogged()
+        {
+            string activity = Path.Combine(Application.StartupPath, "activity" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+            string kept = activity + ".kept";
+            if (File.Exists(activity))
+                File.Move(activity, kept);
+            Directory.CreateDirectory(activity);
+            try
+            {
+                ExportForm form = App.NewExport("mySqlMenuItem");
+                App.Login(form, 0);
+                App.Run(() => form.Close());
+            }
+            finally
+            {
+                Directory.Delete(activity);
+                if (File.Exists(kept))
+                    File.Move(kept, activity);
+            }
+
+            Assert.Contains("Login: Please enter a user name and password.", App.Dialogs);
+            Assert.StartsWith("Error!: ", App.Dialogs[0]);
+            Assert.Contains(activity.Substring(Application.StartupPath.Length + 1), App.Log("error"));
+        }
+
+        [Fact]
         public void OptionsPurgesExactlyTheCheckedKindsOfLog()
         {
             foreach (string kind in new[] { "data", "error", "ddl" })

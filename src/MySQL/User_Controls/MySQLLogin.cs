@@ -119,6 +119,7 @@ namespace Data2Data.MySQL.User_Controls
             catch (Exception exception)
             {
                 D2DUtils.DisplayException(exception);
+                return false;
             }
             finally
             {
@@ -140,6 +141,11 @@ namespace Data2Data.MySQL.User_Controls
                 MySqlConnection mysqlConn = (MySqlConnection)conn;
                 if (objectType == ExportForm.NodeType.SchemaNode)
                 {
+                    // A connection string names its own database, which the schema node and every
+                    // schema query below take from the database box.
+                    if (radConnectString.Checked)
+                        txtDatabase.Text = mysqlConn.Database;
+
                     TreeNode schemaNode = new TreeNode();
                     schemaNode.Text = txtDatabase.Text;
                     schemaNode.Tag = ExportForm.NodeType.SchemaNode;
@@ -150,7 +156,7 @@ namespace Data2Data.MySQL.User_Controls
                     OnDBObjectLoaded(e);
 
                     MySQLDatabaseInfoBase dbInfo = new MySQLDatabaseInfoBase();
-                    DataTable dt = dbInfo.GetSchemaTables(mysqlConn, null);
+                    DataTable dt = dbInfo.GetSchemaTables(mysqlConn, txtDatabase.Text);
 
                     // DB Level tables
                     TreeNode tableNode = new TreeNode();
@@ -436,7 +442,7 @@ namespace Data2Data.MySQL.User_Controls
         private bool ValidateUserData()
         {
             bool returnValue = true;
-            if (chlbObjectTypes.SelectedItems.Count == 0)
+            if (chlbObjectTypes.CheckedItems.Count == 0)
             {
                 D2DUtils.DisplayInformation("Please choose at least one Object Type to display.", "Display Available Objects");
                 returnValue = false;
@@ -525,6 +531,10 @@ namespace Data2Data.MySQL.User_Controls
                 // The value returned is whatever GenFKDDL returns.
                 returnValue = MySQLHelper.GenFKDDL(errorList, tableList, ref returnValue, 
                     connection, ref DDL, (ExportForm) this.ParentForm);
+            }
+            else
+            {
+                returnValue = false;
             }
 
             return returnValue;

@@ -55,7 +55,7 @@ namespace Data2Data.OleDb.User_Controls
         private bool ValidateUserData()
         {
             bool result = true;
-            if (this.chlbObjectTypes.SelectedItems.Count == 0)
+            if (this.chlbObjectTypes.CheckedItems.Count == 0)
             {
                 D2DUtils.DisplayInformation("Please choose at least one Object Type to display.", "Display Available Objects");
                 result = false;
@@ -64,8 +64,8 @@ namespace Data2Data.OleDb.User_Controls
         }
 
         /// <summary>
-        /// Only an empty or whitespace-only connection string returns false. Connection and schema
-        /// errors are shown in a message and not passed on, and the method then returns true.
+        /// An empty or whitespace-only connection string returns false, and so do connection and
+        /// schema errors, after they are shown in a message.
         /// </summary>
         public bool Login()
         {
@@ -108,6 +108,7 @@ namespace Data2Data.OleDb.User_Controls
             catch (Exception ex)
             {
                 D2DUtils.DisplayException(ex);
+                return false;
             }
             finally
             {
@@ -331,10 +332,19 @@ namespace Data2Data.OleDb.User_Controls
                                     tnTable.Nodes.Add(tnFKDescription);
                                 }
                                 int i = 0;
+                                TreeNode newNode = null;
+                                string fkName = null;
 
                                 foreach (DataRow drFk in dtFKs.Rows)
                                 {
-                                    TreeNode newNode = new TreeNode();
+                                    // Rows come one per key column; a row of another key starts
+                                    // that key's node.
+                                    if (drFk.ItemArray[16].ToString() != fkName)
+                                    {
+                                        fkName = drFk.ItemArray[16].ToString();
+                                        newNode = new TreeNode();
+                                        i = 0;
+                                    }
 
                                     if (i == 0)
                                     {
@@ -408,13 +418,21 @@ namespace Data2Data.OleDb.User_Controls
 
                             int i = 0;
                             TreeNode newNode1 = null;
+                            string indexName = null;
                             foreach (DataRow drIndex in dtIndexes.Rows)
                             {
+                                // Rows come one per index column; a row of another index starts
+                                // that index's node.
+                                if (indexName != null && indexName != drIndex.ItemArray[5].ToString())
+                                    i = 0;
+                                indexName = drIndex.ItemArray[5].ToString();
+
                                 if (i == 0)
                                 {
-                                    tnTable.Nodes.Add(tnIndexDescription);
+                                    if (newNode1 == null)
+                                        tnTable.Nodes.Add(tnIndexDescription);
                                     newNode1 = new TreeNode();
-                                    // The index name comes from the first row only, and later rows
+                                    // The index name comes from its first row, and later rows
                                     // append their columns to it, for example "IX_Name : Last +
                                     // First".
                                     newNode1.Text = drIndex.ItemArray[5].ToString() + " : "; //index name

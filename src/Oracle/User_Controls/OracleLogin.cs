@@ -83,9 +83,11 @@ namespace Data2Data.Oracle.User_Controls
 
             if (sourceConn != null)
             {
-                // When the connection is null, retVal stays true, so failing to set up the
-                // connection is not reported here.
                 retVal = OracleHelper.GenFKDDL(errorList, tableList, ref retVal, sourceConn, ref DDL, (ExportForm)ParentForm);
+            }
+            else
+            {
+                retVal = false;
             }
 
             return retVal;
@@ -95,10 +97,7 @@ namespace Data2Data.Oracle.User_Controls
         {
             bool retVal = true;
 
-            // SelectedItems holds the highlighted item, not the ticked ones. With CheckOnClick a
-            // click both selects and ticks, so after one click this passes even when that click
-            // unticked the last checked item.
-            if (chlbObjectTypes.SelectedItems.Count == 0)
+            if (chlbObjectTypes.CheckedItems.Count == 0)
             {
                 D2DUtils.DisplayInformation("Please choose at least one Object Type to display.", "Display Available Objects");
                 retVal = false;
@@ -152,6 +151,7 @@ namespace Data2Data.Oracle.User_Controls
             catch (Exception ex)
             {
                 D2DUtils.DisplayException(ex);
+                return false;
             }
             finally
             {
@@ -165,8 +165,6 @@ namespace Data2Data.Oracle.User_Controls
                 CheckCount = 0;
             }
 
-            // true is returned even when the connection or the load threw; the failure is only
-            // shown to the user through DisplayException.
             return true;
         }
 
@@ -247,10 +245,15 @@ namespace Data2Data.Oracle.User_Controls
 
                 if (objectType == ExportForm.NodeType.SchemaNode)
                 {
+                    // A connection string names its own user, the owner whose schema is read. The
+                    // schema node and the views and indexes queries take it from the user name box.
+                    object userId;
+                    DbConnectionStringBuilder connString = new DbConnectionStringBuilder();
+                    connString.ConnectionString = txtConnectionString.Text;
+                    if (radConnectString.Checked && connString.TryGetValue("User ID", out userId))
+                        txtUserName.Text = userId.ToString();
+
                     TreeNode schemaNode = new TreeNode();
-                    // The schema node is named from the user name box even in connection string
-                    // mode, where that box may be empty or stale; the views and indexes queries
-                    // use the same text as the owner.
                     schemaNode.Text = txtUserName.Text;
                     schemaNode.Tag = ExportForm.NodeType.SchemaNode;
 

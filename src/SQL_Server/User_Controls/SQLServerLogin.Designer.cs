@@ -358,7 +358,7 @@ namespace Data2Data.SQL_Server.User_Controls
                 objectTypes+=objectType + ";";
             D2DUtils.WriteToActivityLog("Logged in to source. Chose objects:" + objectTypes);
 
-            if (this.chlbObjectTypes.SelectedItems.Count == 0)
+            if (this.chlbObjectTypes.CheckedItems.Count == 0)
             {
                 D2DUtils.DisplayInformation("Please choose at least one Object Type to display.", "Display Available Objects");
             }
@@ -440,6 +440,7 @@ namespace Data2Data.SQL_Server.User_Controls
             catch (Exception ex)
             {
                 D2DUtils.DisplayException(ex);
+                return false;
             }
             finally
             {
@@ -480,6 +481,10 @@ namespace Data2Data.SQL_Server.User_Controls
             if (connection != null)
             {
                 result = SQLServerHelper.GenFKDDL(errorList,tableList,ref result,connection,ref DDL, (ExportForm)this.ParentForm);
+            }
+            else
+            {
+                result = false;
             }
             return result;
         }
@@ -608,7 +613,7 @@ namespace Data2Data.SQL_Server.User_Controls
                         tablesHeaderNode.Nodes.Add(tableNode);
 
                         //create the collection of table columns from the columns DataTable and add them to the table node's TreeNode.Tag
-                        System.Data.DataTable columnsDataTable = dbInfo.GetSchemaColumns(connection, txtUserName.Text, tableDataRow.ItemArray[2].ToString());
+                        System.Data.DataTable columnsDataTable = dbInfo.GetSchemaColumns(connection, txtOwner.Text, tableDataRow.ItemArray[2].ToString());
                         System.Collections.ObjectModel.Collection<D2DField> fieldsCollection = new System.Collections.ObjectModel.Collection<D2DField>();
                         if (columnsDataTable.Rows.Count > 0)
                         {
@@ -620,11 +625,15 @@ namespace Data2Data.SQL_Server.User_Controls
                                 column.Name = columnDataRow.ItemArray[3].ToString();
                                 column.DataType = columnDataRow.ItemArray[7].ToString().ToUpper();
                                 if (columnDataRow.ItemArray[8] != System.DBNull.Value)
-                                    column.Size = Convert.ToInt16(columnDataRow.ItemArray[8]);
+                                    column.Size = Convert.ToInt64(columnDataRow.ItemArray[8]);
                                 column.Order = Convert.ToInt16(columnDataRow.ItemArray[4]);
                                 if (columnDataRow.ItemArray[8] != System.DBNull.Value)
-                                    column.CharSize = Convert.ToInt16(columnDataRow.ItemArray[8]);
+                                    column.CharSize = Convert.ToInt64(columnDataRow.ItemArray[8]);
                                 column.Nullable = ((columnDataRow.ItemArray[6].ToString() == "YES") ? true : false);
+                                if (columnDataRow.ItemArray[10] != System.DBNull.Value)
+                                    column.Precision = Convert.ToInt16(columnDataRow.ItemArray[10]);
+                                if (columnDataRow.ItemArray[12] != System.DBNull.Value)
+                                    column.Scale = Convert.ToInt16(columnDataRow.ItemArray[12]);
                                 fieldsCollection.Add(column);
                             }
                         }
@@ -702,7 +711,7 @@ namespace Data2Data.SQL_Server.User_Controls
                                 this.OnDBObjectLoaded(dblaKey);
 
                                 //create the collection of key columns from the columns DataTable and add them to the key node's TreeNode.Tag
-                                System.Data.DataTable foreignKeyColumnsDataTable = dbInfo.GetSchemaForeignKeyColumns(connection, txtUserName.Text, foreignKeysDataRow.ItemArray[2].ToString());
+                                System.Data.DataTable foreignKeyColumnsDataTable = dbInfo.GetSchemaForeignKeyColumns(connection, txtOwner.Text, foreignKeysDataRow.ItemArray[2].ToString());
                                 bool firstColumn = true;
                                 foreach (System.Data.DataRow foreignKeyColumnDataRow in foreignKeyColumnsDataTable.Rows)
                                 {
