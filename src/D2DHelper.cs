@@ -169,7 +169,7 @@ namespace Data2Data
                                         if (!dtRow[dc].Equals(DBNull.Value))
                                         {
                                             // Column names are quoted like the table name, so
-                                            // reserved words and spaces are kept.
+                                            // reserved words are taken as names.
                                             string colName = dc.ColumnName;
                                             if (typeDest.Name.Equals("MySQLLogin"))
                                                 colName = "`" + colName + "`";
