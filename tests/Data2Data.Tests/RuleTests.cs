@@ -149,8 +149,8 @@ namespace Data2Data.Tests
 
         /// <summary>
         /// Columns in their Order with NOT NULL, the table mapped for the data copy, the primary key
-        /// named by source kind (a kept name cut to 24 for MySQL), and the foreign key referencing the parent
-        /// key's columns.
+        /// named by source kind (a kept name cut to 24 for MySQL), and the foreign key referencing
+        /// the parent key's columns.
         /// </summary>
         [Theory]
         [InlineData("Oracle", "MySQL", "CREATE TABLE orders ( id INT NOT NULL , note VARCHAR2(20) ) ",
