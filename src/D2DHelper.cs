@@ -88,7 +88,7 @@ namespace Data2Data
                         // Tables are matched by exact name.
                         if (tableList.Contains(table.Name))
                         {
-                            Console.WriteLine("*****" + ((string)table.Name).ToUpper() + "**************");
+                            Console.WriteLine("*****" + table.Name.ToUpper() + "**************");
                             string currentTable = null;
 
                             //check if we're dealing with reserved words

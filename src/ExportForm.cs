@@ -250,7 +250,7 @@ namespace Data2Data
             this.Name = "ExportForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Data2Data - Source/Destination";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.ExportForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -289,7 +289,7 @@ namespace Data2Data
 
         #region Form Events
 
-        private void Form1_Load(object sender, System.EventArgs e)
+        private void ExportForm_Load(object sender, System.EventArgs e)
         {
             // Dynamically add the control from whence we came.
             // If we switch back and forth between Source/Destination, one
@@ -301,7 +301,7 @@ namespace Data2Data
                 ucLoginSource = new Data2Data.SQL_Server.User_Controls.SQLServerLogin(ExportForm.Mode.Source);
                 // The control must be in the panel before its events fire, since the handlers
                 // below feed D2DSourceData from the tree.
-                this.panelSource.Controls.Add((Data2Data.SQL_Server.User_Controls.SQLServerLogin)ucLoginSource);
+                this.panelSource.Controls.Add(ucLoginSource);
 
                 //create an event loop to trap the event from the user control and raise our own, so we can
                 //pass it back to our calling assembly.
@@ -317,7 +317,7 @@ namespace Data2Data
             {
                 // Load the UserControl into the panel area.
                 ucLoginSource = new Data2Data.Oracle.User_Controls.OracleLogin(ExportForm.Mode.Source);
-                this.panelSource.Controls.Add((Data2Data.Oracle.User_Controls.OracleLogin)ucLoginSource);
+                this.panelSource.Controls.Add(ucLoginSource);
 
                 //create an event loop to trap the event from the user control and raise our own, so we can
                 //pass it back to our calling assembly.
@@ -333,7 +333,7 @@ namespace Data2Data
             {
                 // Load the UserControl into the panel area.
                 ucLoginSource = new Data2Data.MySQL.User_Controls.MySQLLogin(ExportForm.Mode.Source);
-                this.panelSource.Controls.Add((Data2Data.MySQL.User_Controls.MySQLLogin)ucLoginSource);
+                this.panelSource.Controls.Add(ucLoginSource);
 
                 //create an event loop to trap the event from the user control and raise our own, so we can
                 //pass it back to our calling assembly.
@@ -349,7 +349,7 @@ namespace Data2Data
             {
                 // Load the UserControl into the panel area.
                 ucLoginSource = new Data2Data.OleDb.User_Controls.OleDBLogin(ExportForm.Mode.Source);
-                this.panelSource.Controls.Add((Data2Data.OleDb.User_Controls.OleDBLogin)ucLoginSource);
+                this.panelSource.Controls.Add(ucLoginSource);
 
                 //create an event loop to trap the event from the user control and raise our own, so we can
                 //pass it back to our calling assembly.
@@ -728,7 +728,7 @@ namespace Data2Data
                 #region MS SQL Server / Microsoft
                 case "System.Data.SqlClient":
                     ucLoginDest = new Data2Data.SQL_Server.User_Controls.SQLServerLogin(ExportForm.Mode.Destination, this.ucLoginSource);
-                    this.panelDestination.Controls.Add((Data2Data.SQL_Server.User_Controls.SQLServerLogin)ucLoginDest);
+                    this.panelDestination.Controls.Add(ucLoginDest);
                     break;
                 #endregion
 
@@ -764,7 +764,7 @@ namespace Data2Data
                     // The source control is passed in so the destination can read what was picked
                     // on the source side.
                     ucLoginDest = new Data2Data.Oracle.User_Controls.OracleLogin(ExportForm.Mode.Destination, this.ucLoginSource);
-                    this.panelDestination.Controls.Add((Data2Data.Oracle.User_Controls.OracleLogin)ucLoginDest);
+                    this.panelDestination.Controls.Add(ucLoginDest);
                     break;
                 #endregion
 
@@ -776,7 +776,7 @@ namespace Data2Data
                         D2DSourceData.Owner = ((Data2Data.SQL_Server.User_Controls.SQLServerLogin)this.ucLoginSource).Owner;
                     }
                     ucLoginDest = new Data2Data.MySQL.User_Controls.MySQLLogin(ExportForm.Mode.Destination, this.ucLoginSource);
-                    this.panelDestination.Controls.Add((Data2Data.MySQL.User_Controls.MySQLLogin)ucLoginDest);
+                    this.panelDestination.Controls.Add(ucLoginDest);
                     break;
                 #endregion
 
@@ -862,15 +862,14 @@ namespace Data2Data
                 case NodeType.PrimaryKeyNode:
 
                     // Parent of primarykey parent is the table; this is the root we go to first.
-                    TreeNode ParentOfParent = new TreeNode();
                     // Key nodes sit two levels below their table node (table > group header >
                     // key), so the grandparent's text is the table name.
-                    ParentOfParent = e.Node.Parent.Parent;
+                    TreeNode pkTableNode = e.Node.Parent.Parent;
 
                     foreach (D2DTable d2table in D2DSourceData.Tables)
                     {
                         // first check the root node to make sure it's the right table.
-                        if (d2table.Name == ParentOfParent.Text)
+                        if (d2table.Name == pkTableNode.Text)
                         {
                             // this double foreach is becos primaryKeys are nested in D2DTable object
                             foreach (D2DPrimaryKey pk in d2table.PrimaryKeys)
@@ -891,14 +890,13 @@ namespace Data2Data
                 case NodeType.ForeignKeyNode:
 
                     // Parent of foreignkey parent is the table; this is the root we go to first.
-                    TreeNode ParentOfParent1 = new TreeNode();
                     // Same two-level layout as primary keys: table > group header > foreign key.
-                    ParentOfParent1 = e.Node.Parent.Parent;
+                    TreeNode fkTableNode = e.Node.Parent.Parent;
 
                     foreach (D2DTable d2table in D2DSourceData.Tables)
                     {
                         // first check the root node to make sure it's the right table.
-                        if (d2table.Name == ParentOfParent1.Text)
+                        if (d2table.Name == fkTableNode.Text)
                         {
                             // this double foreach is becos foreignKeys are nested in D2DTable object
                             foreach (D2DForeignKey fk in d2table.ForeignKeys)
@@ -919,14 +917,13 @@ namespace Data2Data
                 case NodeType.IndexNode:
 
                     // Parent of index parent is the table; this is the root we go to first.
-                    TreeNode ParentOfParent2 = new TreeNode();
                     // Same two-level layout as primary keys: table > group header > index.
-                    ParentOfParent2 = e.Node.Parent.Parent;
+                    TreeNode ixTableNode = e.Node.Parent.Parent;
 
                     foreach (D2DTable d2table in D2DSourceData.Tables)
                     {
                         // first check the root node to make sure it's the right table.
-                        if (d2table.Name == ParentOfParent2.Text)
+                        if (d2table.Name == ixTableNode.Text)
                         {
                             // this double foreach is becos indexes are nested in D2DTable object
                             foreach (D2DIndex ix in d2table.Indexes)
