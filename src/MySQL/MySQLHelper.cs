@@ -113,18 +113,18 @@ namespace Data2Data.MySQL
                                 {
                                     newIndexName = newIndexName.Substring(0, 20);
                                 }
-                                int x = 0;
+                                int suffix = 0;
                                 // Lowest free suffix from 1 to 99 within this run. If all are
                                 // taken, the name ends in "_0".
                                 for (int count = 1; count < 100; count++)
                                 {
                                     if (!indexNames.Contains(newIndexName + "_" + count.ToString()))
                                     {
-                                        x = count;
+                                        suffix = count;
                                         break;
                                     }
                                 }
-                                string newInxName = newIndexName + "_" + x.ToString();
+                                string newInxName = newIndexName + "_" + suffix.ToString();
                                 indexNames.Add(newInxName);
                                 sql = mw.CreateIndex(index, newInxName, newTableName);
                                 cmd = new MySqlCommand(sql, conn);
@@ -259,16 +259,16 @@ namespace Data2Data.MySQL
                                 }
                                 // Foreign key suffixes are counted separately from index names.
                                 // The name is reserved even if the ALTER statement fails.
-                                int x = 0;
+                                int suffix = 0;
                                 for (int count = 1; count < 100; count++)
                                 {
                                     if (!fkKeyNames.Contains(newFKName + "_" + count.ToString()))
                                     {
-                                        x = count;
+                                        suffix = count;
                                         break;
                                     }
                                 }
-                                string newFKeyName = newFKName + "_" + x.ToString();
+                                string newFKeyName = newFKName + "_" + suffix.ToString();
                                 fkKeyNames.Add(newFKeyName);
                                 string sql = mw.CreateForeignKey(foreignKey, newFKeyName, newTableName, newPKTableName);
                                 MySqlCommand cmd = new MySqlCommand(sql, conn);
@@ -362,10 +362,10 @@ namespace Data2Data.MySQL
                 }
             }
 
-            int x = sbDest.ToString().LastIndexOf(",");
+            int lastComma = sbDest.ToString().LastIndexOf(",");
             // The trailing comma is replaced by the closing ") ". A row where every column is null
             // has no value, and its empty list is closed as it is.
-            if (x.Equals(sbDest.ToString().Length - 1)) // if comma ends the select, then chop the comma
+            if (lastComma.Equals(sbDest.ToString().Length - 1)) // if comma ends the select, then chop the comma
             {
                 sbDest.Remove(sbDest.ToString().Length - 1, 1);
                 sbDest.Append(") ");

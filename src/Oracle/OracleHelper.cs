@@ -371,8 +371,8 @@ namespace Data2Data.Oracle
             #region TrailingComma handling
             // Removes the last comma and closes the list only when the text ends with a comma. If
             // every column is null, nothing is appended and the list is left open.
-            int NbrCommas = sbDest.ToString().LastIndexOf(",");
-            if (NbrCommas.Equals(sbDest.ToString().Length - 1))
+            int lastComma = sbDest.ToString().LastIndexOf(",");
+            if (lastComma.Equals(sbDest.ToString().Length - 1))
             {
                 sbDest.Remove(sbDest.ToString().Length - 1, 1);
                 sbDest.Append(") ");

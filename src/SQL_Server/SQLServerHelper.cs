@@ -119,20 +119,20 @@ namespace Data2Data.SQL_Server
                                 {
                                     newIndexName = newIndexName.Substring(0, 20);
                                 }
-                                int x = 0;
+                                int suffix = 0;
                                 // Picks the lowest suffix from 1 to 99 not yet used in this run,
                                 // so indexes with the same truncated name stay distinct across all
-                                // tables. If all 99 are taken, x stays 0 and the name ends in
+                                // tables. If all 99 are taken, the suffix stays 0 and the name ends in
                                 // "_0".
                                 for (int count = 1; count < 100; count++)
                                 {
                                     if (!indexNames.Contains(newIndexName + "_" + count.ToString()))
                                     {
-                                        x = count;
+                                        suffix = count;
                                         break;
                                     }
                                 }
-                                string newInxName = newIndexName + "_" + x.ToString();
+                                string newInxName = newIndexName + "_" + suffix.ToString();
                                 // The name is reserved before execution, so a failed CREATE INDEX
                                 // still uses up its suffix.
                                 indexNames.Add(newInxName);
@@ -267,16 +267,16 @@ namespace Data2Data.SQL_Server
                                 {
                                     newFKName = newFKName.Substring(0, 20);
                                 }
-                                int x = 0;
+                                int suffix = 0;
                                 for (int count = 1; count < 100; count++)
                                 {
                                     if (!fkKeyNames.Contains(newFKName + "_" + count.ToString()))
                                     {
-                                        x = count;
+                                        suffix = count;
                                         break;
                                     }
                                 }
-                                string newFKeyName = newFKName + "_" + x.ToString();
+                                string newFKeyName = newFKName + "_" + suffix.ToString();
                                 fkKeyNames.Add(newFKeyName);
                                 string sql = sw.CreateForeignKey(foreignKey, newFKeyName, newTableName, newPKTableName);
                                 SqlCommand cmd = new SqlCommand(sql, conn);
@@ -375,11 +375,11 @@ namespace Data2Data.SQL_Server
                 }
             }
 
-            int x = sbDest.ToString().LastIndexOf(",");
+            int lastComma = sbDest.ToString().LastIndexOf(",");
             // The ") " is added only when a trailing comma was removed. If every column is null,
             // nothing is appended and the statement stays unclosed; SQL Server has no empty
             // column list to close it with.
-            if (x.Equals(sbDest.ToString().Length - 1)) // if comma ends the select, then chop the comma
+            if (lastComma.Equals(sbDest.ToString().Length - 1)) // if comma ends the select, then chop the comma
             {
                 sbDest.Remove(sbDest.ToString().Length - 1, 1);
                 sbDest.Append(") ");
