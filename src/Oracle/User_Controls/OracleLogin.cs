@@ -54,17 +54,17 @@ namespace Data2Data.Oracle.User_Controls
         public bool ExportSchema(out List<string> errorList, out List<string> tableList, out string DDL)
         {
             bool retVal = true;
-            OracleConnection sourceConn = LoginForExport();
+            OracleConnection connection = LoginForExport();
 
             errorList = null;
             tableList = null;
             DDL = string.Empty;
 
-            if (sourceConn != null)
+            if (connection != null)
             {
                 // The out values stay null and empty when no connection could be set up, so
                 // callers must check the result before using the lists.
-                retVal = OracleHelper.GenDDL(sourceConn, _sourceLogin, out errorList, out tableList, out DDL, (ExportForm)ParentForm);
+                retVal = OracleHelper.GenDDL(connection, _sourceLogin, out errorList, out tableList, out DDL, (ExportForm)ParentForm);
             }
             else
             {
@@ -79,11 +79,11 @@ namespace Data2Data.Oracle.User_Controls
             bool retVal = true;
             // A fresh destination object is built and stored on every call, replacing the one from
             // ExportSchema.
-            OracleConnection sourceConn = LoginForExport();
+            OracleConnection connection = LoginForExport();
 
-            if (sourceConn != null)
+            if (connection != null)
             {
-                retVal = OracleHelper.GenFKDDL(errorList, tableList, ref retVal, sourceConn, ref DDL, (ExportForm)ParentForm);
+                retVal = OracleHelper.GenFKDDL(errorList, tableList, ref retVal, connection, ref DDL, (ExportForm)ParentForm);
             }
             else
             {
@@ -239,7 +239,7 @@ namespace Data2Data.Oracle.User_Controls
             try
             {
                 #region Setup
-                OracleConnection conn1 = (OracleConnection)conn;
+                OracleConnection oracleConn = (OracleConnection)conn;
 
                 #endregion
 
@@ -268,7 +268,7 @@ namespace Data2Data.Oracle.User_Controls
                     OnDBObjectLoaded(eventArgs);
 
                     OracleDatabaseInfoBase sDatabase = new OracleDatabaseInfoBase();
-                    DataTable schemaTables = sDatabase.GetSchemaTables(conn1);
+                    DataTable schemaTables = sDatabase.GetSchemaTables(oracleConn);
 
                     #region All tables
                     TreeNode tables = new TreeNode();
@@ -292,9 +292,9 @@ namespace Data2Data.Oracle.User_Controls
                             tables.Nodes.Add(childNode);
 
                             #region Table Columns
-                            DataTable schemaTableColumns = sDatabase.GetSchemaColumns(conn1, tableRow.ItemArray[1].ToString());
+                            DataTable schemaTableColumns = sDatabase.GetSchemaColumns(oracleConn, tableRow.ItemArray[1].ToString());
 
-                            Collection<D2DField> colCol = new Collection<D2DField>();
+                            Collection<D2DField> fieldsCollection = new Collection<D2DField>();
 
                             if (schemaTableColumns.Rows.Count > 0)
                             {
@@ -327,7 +327,7 @@ namespace Data2Data.Oracle.User_Controls
                                     if (dr.ItemArray[7] != DBNull.Value)
                                         d2dColumn.Scale = Convert.ToInt16(dr.ItemArray[7]);
 
-                                    colCol.Add(d2dColumn);
+                                    fieldsCollection.Add(d2dColumn);
                                     #endregion
                                 }
                             }
@@ -335,7 +335,7 @@ namespace Data2Data.Oracle.User_Controls
                             eventArgs = new DBObjectLoadedEventArgs(
                                                             childNode.Text, (ExportForm.NodeType)childNode.Tag,
                                                             schemaNode.Text, (ExportForm.NodeType)schemaNode.Tag,
-                                                            colCol,
+                                                            fieldsCollection,
                                                             null,
                                                             null, null, null, null,
                                                             0, 0, 0, null);
@@ -353,7 +353,7 @@ namespace Data2Data.Oracle.User_Controls
                                 pkRoot.Tag = ExportForm.NodeType.HeaderNode;
                                 pkRoot.ForeColor = TREEVIEWHEADERNODEFOREGROUNDCOLOR;
 
-                                DataTable schemaTablePKeys = sDatabase.GetPrimaryKeys(conn1, tableRow.ItemArray[1].ToString());
+                                DataTable schemaTablePKeys = sDatabase.GetPrimaryKeys(oracleConn, tableRow.ItemArray[1].ToString());
 
                                 // The header is added only when keys exist, so a table with no
                                 // primary key gets no empty PRIMARY KEYS node.
@@ -389,7 +389,7 @@ namespace Data2Data.Oracle.User_Controls
                                 fkRoot.Tag = ExportForm.NodeType.HeaderNode;
                                 fkRoot.ForeColor = TREEVIEWHEADERNODEFOREGROUNDCOLOR;
 
-                                DataTable schemaTableFKeys = sDatabase.GetSchemaForeignKeys(conn1, tableRow.ItemArray[1].ToString());
+                                DataTable schemaTableFKeys = sDatabase.GetSchemaForeignKeys(oracleConn, tableRow.ItemArray[1].ToString());
 
                                 if (schemaTableFKeys.Rows.Count > 0)
                                 {
@@ -412,7 +412,7 @@ namespace Data2Data.Oracle.User_Controls
                                                                     0, 0, 0, null);
                                     OnDBObjectLoaded(eventArgs);
 
-                                    DataTable schemaFKCols = sDatabase.GetSchemaForeignKeyColumns(conn1, r.ItemArray[4].ToString());
+                                    DataTable schemaFKCols = sDatabase.GetSchemaForeignKeyColumns(oracleConn, r.ItemArray[4].ToString());
                                     bool first = true;
                                     foreach (DataRow fkCol in schemaFKCols.Rows)
                                     {
@@ -466,7 +466,7 @@ namespace Data2Data.Oracle.User_Controls
                                 indexRoot.Tag = ExportForm.NodeType.HeaderNode;
                                 indexRoot.ForeColor = TREEVIEWHEADERNODEFOREGROUNDCOLOR;
 
-                                DataTable schemaTableIndexes = sDatabase.GetSchemaIndexes(conn1, txtUserName.Text, tableRow.ItemArray[1].ToString());
+                                DataTable schemaTableIndexes = sDatabase.GetSchemaIndexes(oracleConn, txtUserName.Text, tableRow.ItemArray[1].ToString());
 
                                 int indexCount = 0;
                                 string prevIndexName = null;
@@ -576,7 +576,7 @@ namespace Data2Data.Oracle.User_Controls
                     #region Views
                     if (chlbObjectTypes.CheckedItems.Contains("Views"))
                     {
-                        DataTable views = sDatabase.GetSchemaViews(conn1, txtUserName.Text);
+                        DataTable views = sDatabase.GetSchemaViews(oracleConn, txtUserName.Text);
 
                         TreeNode viewRoot = new TreeNode();
                         viewRoot.Text = "VIEWS";
