@@ -26,8 +26,7 @@ namespace Data2Data.MySQL
         /// </summary>
         public DataTable GetSchemaPrimaryKeys(MySqlConnection conn, string owner, string tableName)
         {
-            DataTable srcTableIndexes = new DataTable();
-            srcTableIndexes = conn.GetSchema("Indexes", new string[3] { null, null, null });
+            DataTable srcTableIndexes = conn.GetSchema("Indexes", new string[3] { null, null, null });
             // Clone copies only the columns, so ImportRow below gets a matching but empty table.
             DataTable srcTablePriKeys = srcTableIndexes.Clone();
             foreach (DataRow row in srcTableIndexes.Rows)
@@ -104,8 +103,7 @@ namespace Data2Data.MySQL
         /// </summary>
         public DataTable GetSchemaIndexes(MySqlConnection conn, string database, string tableName)
         {
-            DataTable srcFKKeysTable = new DataTable();
-            srcFKKeysTable = conn.GetSchema("Foreign Keys");
+            DataTable srcFKKeysTable = conn.GetSchema("Foreign Keys");
             List<string> fkNames = new List<string>();
             foreach (DataRow row in srcFKKeysTable.Rows)
             {
@@ -115,8 +113,7 @@ namespace Data2Data.MySQL
                     fkNames.Add(row["constraint_name"].ToString());
                 }
             }
-            DataTable srcIndexesTable = new DataTable();
-            srcIndexesTable = conn.GetSchema("Indexes");
+            DataTable srcIndexesTable = conn.GetSchema("Indexes");
             DataTable tempDT = srcIndexesTable.Clone();
             foreach (DataRow row in srcIndexesTable.Rows)
             {
@@ -133,8 +130,7 @@ namespace Data2Data.MySQL
 
         public DataTable GetSchemaIndexColumns(MySqlConnection conn, string database, string tableName, string indexName)
         {
-            DataTable srcIdxCols = new DataTable();
-            srcIdxCols = conn.GetSchema("IndexColumns");
+            DataTable srcIdxCols = conn.GetSchema("IndexColumns");
             DataTable tempDT = srcIdxCols.Clone();
             foreach (DataRow row in srcIdxCols.Rows)
             {
@@ -151,10 +147,8 @@ namespace Data2Data.MySQL
 
         public DataTable GetSchemaViews(MySqlConnection conn, string owner)
         {
-            DataTable srcViews = new DataTable();
             // The second restriction filters by schema. A null owner places no restriction on it.
-            srcViews = conn.GetSchema("Views", new string[2] { null, owner });
-            return srcViews;
+            return conn.GetSchema("Views", new string[2] { null, owner });
         }
 
         public DataTable GetViewColumns(MySqlConnection conn, string viewName)

@@ -106,8 +106,7 @@ namespace Data2Data.OleDb
         /// </summary>
         public DataTable GetSchemaIndexColumns(OleDbConnection conn, string tableName, string indexName)
         {
-            DataTable data = new DataTable();
-            data = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes, new object[] { null, null, null, null, tableName });
+            DataTable data = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes, new object[] { null, null, null, null, tableName });
 
             DataTable dtResults = data.Clone();
 

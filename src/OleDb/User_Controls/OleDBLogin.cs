@@ -175,22 +175,20 @@ namespace Data2Data.OleDb.User_Controls
                     //Load Tables
                     DataTable dtTables = oledbdb.GetSchemaTables(oledbconn);
 
-                    TreeNode tnTnDescription = new TreeNode();
-                    tnTnDescription.Text = "TABLES";
-                    tnTnDescription.Tag = ExportForm.NodeType.HeaderNode;
-                    tnTnDescription.ForeColor = TREEVIEWHEADERNODEFOREGROUNDCOLOR;
+                    TreeNode tnTableDescription = new TreeNode();
+                    tnTableDescription.Text = "TABLES";
+                    tnTableDescription.Tag = ExportForm.NodeType.HeaderNode;
+                    tnTableDescription.ForeColor = TREEVIEWHEADERNODEFOREGROUNDCOLOR;
                     // The TABLES header is added even when the source has no tables.
-                    tnSchema.Nodes.Add(tnTnDescription);
+                    tnSchema.Nodes.Add(tnTableDescription);
 
                     //Build out the collection of columns for each table
                     foreach (DataRow dr in dtTables.Rows)
                     {
-                        TreeNode tnTable = null;
-
-                        tnTable = new TreeNode();
+                        TreeNode tnTable = new TreeNode();
                         tnTable.Text = dr.ItemArray[2].ToString(); //Table name
                         tnTable.Tag = ExportForm.NodeType.TableNode;
-                        tnTnDescription.Nodes.Add(tnTable);
+                        tnTableDescription.Nodes.Add(tnTable);
 
                         // Columns are read once per table, so a source with many tables makes that
                         // many schema calls.
@@ -417,7 +415,7 @@ namespace Data2Data.OleDb.User_Controls
                             DataTable dtIndexes = oledbdb.GetSchemaIndexes(oledbconn, dr.ItemArray[2].ToString());
 
                             int i = 0;
-                            TreeNode newNode1 = null;
+                            TreeNode newNode = null;
                             string indexName = null;
                             foreach (DataRow drIndex in dtIndexes.Rows)
                             {
@@ -429,15 +427,15 @@ namespace Data2Data.OleDb.User_Controls
 
                                 if (i == 0)
                                 {
-                                    if (newNode1 == null)
+                                    if (newNode == null)
                                         tnTable.Nodes.Add(tnIndexDescription);
-                                    newNode1 = new TreeNode();
+                                    newNode = new TreeNode();
                                     // The index name comes from its first row, and later rows
                                     // append their columns to it, for example "IX_Name : Last +
                                     // First".
-                                    newNode1.Text = drIndex.ItemArray[5].ToString() + " : "; //index name
-                                    newNode1.Tag = ExportForm.NodeType.IndexNode;
-                                    tnIndexDescription.Nodes.Add(newNode1);
+                                    newNode.Text = drIndex.ItemArray[5].ToString() + " : "; //index name
+                                    newNode.Tag = ExportForm.NodeType.IndexNode;
+                                    tnIndexDescription.Nodes.Add(newNode);
                                     //raise event
                                     DBObjectLoadedEventArgs indexLoadedArgs =
                                         new DBObjectLoadedEventArgs(
@@ -452,11 +450,11 @@ namespace Data2Data.OleDb.User_Controls
                                 //add column names
                                 if (i == 0)
                                 {
-                                    newNode1.Text += drIndex.ItemArray[17].ToString(); //Index column name
+                                    newNode.Text += drIndex.ItemArray[17].ToString(); //Index column name
                                 }
                                 else
                                 {
-                                    newNode1.Text = newNode1.Text + " + " + drIndex.ItemArray[17].ToString();
+                                    newNode.Text = newNode.Text + " + " + drIndex.ItemArray[17].ToString();
                                 }
                                 i++; //for the length
                                 //raise event
@@ -464,7 +462,7 @@ namespace Data2Data.OleDb.User_Controls
                                     new DBObjectLoadedEventArgs(
                                         drIndex.ItemArray[17].ToString(), 
                                         ExportForm.NodeType.ColumnNode,
-                                        drIndex.ItemArray[5].ToString(), (ExportForm.NodeType)newNode1.Tag,
+                                        drIndex.ItemArray[5].ToString(), (ExportForm.NodeType)newNode.Tag,
                                         null, null, null,
                                         tnTable.Text, null, null,
                                         Convert.ToInt16(drIndex.ItemArray[16]), 0, 0, null);
